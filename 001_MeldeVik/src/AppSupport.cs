@@ -54,3 +54,27 @@ namespace MeldeVik
 		public string patientinfo = "";
 	}
 }
+
+namespace MeldeVik
+{
+	/// <summary>
+	/// How a MeldeVikStatus event is shown: a progress bar, a counter, or a countdown.
+	/// </summary>
+	public enum eTimerType
+	{
+		Progress,
+		VisualCounter,
+		FiniteCountdown
+	}
+
+	/// <summary>
+	/// Colour of the transfer indicator that a MeldeVikStatus event sets.
+	/// </summary>
+	public enum eTimerColor
+	{
+		None,
+		Green,
+		Red,
+		Flashing
+	}
+}

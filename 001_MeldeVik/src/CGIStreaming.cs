@@ -56,10 +56,10 @@ namespace MeldeVik
 					if(xmlTransfer.FirstChild.Name == "stream")
 					{
 						//Decrypt xml string
-						string strDecryptXMLString = GINetworkCommunications.GIDecryptXMLString2(
+						string strDecryptXMLString = GINetworkCommunications.Method2(
 							xmlTransfer.FirstChild.InnerXml, xmlTransfer.FirstChild.Attributes["configid"].Value,
-							"{SCHEDULER-ENCRYPT-KEY-PLACEHOLDER}",
-							"{SCHEDULER-IDENTIFIER-KEY-PLACEHOLDER}");	
+							"{EF0D3B14-B82A-41FE-9672-12C2E033C757}",
+							"{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");	
 
 						XmlDocument xmlParse = new XmlDocument();
 						xmlParse.LoadXml(strDecryptXMLString);

@@ -22,7 +22,7 @@ namespace MeldeVik
         /// </summary>
 
         //Download data web service
-        protected DorteRen.QuaveTixWse ws;
+        protected GIEcgWebService.GIDataWebServiceWse ws;
         //File Offset that we will be transferred
         protected long Offset;
         //local filename
@@ -94,7 +94,7 @@ namespace MeldeVik
 
         #region Properties
         //Web Service
-        public DorteRen.QuaveTixWse WebService
+        public GIEcgWebService.GIDataWebServiceWse WebService
         {
             get
             {
@@ -103,7 +103,7 @@ namespace MeldeVik
                 if (ws == null)
                 {
                     //Create web service
-                    ws = new DorteRen.QuaveTixWse();
+                    ws = new GIEcgWebService.GIDataWebServiceWse();
                     //Login
                     ws.Credentials = System.Net.CredentialCache.DefaultCredentials;
                     // Cookies the service sets on one call are sent back on the next, because this

@@ -47,7 +47,7 @@ namespace MeldeVik
                 LocalFilePath = LocalSaveFolder.TrimEnd('\\') + "\\" + RemoteFileName;
 
                 //Get remote file size
-                m_lRemoteFileSize = this.WebService.GetFileSize(m_strApplicationData, RemoteFileName, DorteRen.eFolder.eData);
+                m_lRemoteFileSize = this.WebService.GetFileSize(m_strApplicationData, RemoteFileName, GIEcgWebService.eFolder.eData);
                 m_strFileSizeDescription = CalcFileSize(m_lRemoteFileSize);
 
                 // Stays 0 when there is no local file, so any non-empty remote file takes the
@@ -85,7 +85,7 @@ namespace MeldeVik
                         // transferred.
                         this.ReportProgress(0, "Comparing Hash...");
                         string LocalFileHashCode = CalcFileHash(LocalFilePath);
-                        string RemoteFileHashCode = WebService.CheckFileHash(m_strApplicationData, RemoteFileName, DorteRen.eFolder.eData);
+                        string RemoteFileHashCode = WebService.CheckFileHash(m_strApplicationData, RemoteFileName, GIEcgWebService.eFolder.eData);
 
                         if (LocalFileHashCode == RemoteFileHashCode)
                         {
@@ -104,7 +104,7 @@ namespace MeldeVik
                         // Both sides use the same 16 KB blocks, so index i names the same byte
                         // range locally and remotely.
                         ArrayList remoteHashArray = new ArrayList();
-                        remoteHashArray.AddRange(WebService.GetHashForFile(m_strApplicationData, RemoteFileName, IntervalBlockSize, DorteRen.eFolder.eData));
+                        remoteHashArray.AddRange(WebService.GetHashForFile(m_strApplicationData, RemoteFileName, IntervalBlockSize, GIEcgWebService.eFolder.eData));
                         //Get the local hash for the corresponding blocks
                         ArrayList localHashArray = new ArrayList();
                         localHashArray = GetHashForFile(LocalFilePath, IntervalBlockSize);
@@ -138,7 +138,7 @@ namespace MeldeVik
 
                                             // iChunkRead receives the service's byte count; the
                                             // compressed path writes exactly that many bytes.
-                                            byte[] chunk = WebService.DownloadChunk(m_strApplicationData, RemoteFileName, iFromPosition, iSize, CompressedData, DorteRen.eFolder.eData, out iChunkRead);
+                                            byte[] chunk = WebService.DownloadChunk(m_strApplicationData, RemoteFileName, iFromPosition, iSize, CompressedData, GIEcgWebService.eFolder.eData, out iChunkRead);
 
                                             if (CompressedData)
                                             {
@@ -236,7 +236,7 @@ namespace MeldeVik
                         // decompression and disk time.
                         StartTime = DateTime.Now;
                     
-                        byte[] chunk = WebService.DownloadChunk(m_strApplicationData, RemoteFileName, Offset, this.ChunkSize, CompressedData, DorteRen.eFolder.eData, out iCurrent);
+                        byte[] chunk = WebService.DownloadChunk(m_strApplicationData, RemoteFileName, Offset, this.ChunkSize, CompressedData, GIEcgWebService.eFolder.eData, out iCurrent);
                     
                         EndTime = DateTime.Now;
                      

@@ -5,6 +5,7 @@ using System.IO; //For File functions
 using System.Security.Cryptography; //For MD5
 using System.Collections; //For Arraylist
 using System.Management;
+using GIUpload;
 
 
 
@@ -26,7 +27,7 @@ namespace MeldeVik
         /// Upload a file to the upload web service, with progress and abort events
         /// </summary>
         //Remote folder and optional sub folder
-        private DorteRen.eFolder m_eFolder;
+        private GIEcgWebService.eFolder m_eFolder;
         public string m_strSubFolder = "";
         /// <summary>
         /// When true, every service call goes to the Sub variant with m_strSubFolder.
@@ -45,7 +46,7 @@ namespace MeldeVik
         /// <param name="iStartOffset">starting point offset in bytes</param>
         /// <param name="bResume">true or false to resume</param>
         /// <returns></returns>
-        public eTransferStatus Upload(long iStartOffset, bool bResume, DorteRen.eFolder eFolder)
+        public eTransferStatus Upload(long iStartOffset, bool bResume, GIEcgWebService.eFolder eFolder)
         {
             //Check if the file we are attempting to upload exists?
             try
@@ -339,11 +340,11 @@ namespace MeldeVik
         /// <summary>
         /// Success means only that CopyFile did not throw.
         /// </summary>
-        public eTransferStatus Copy(string strRemoteFileName, DorteRen.eFolder eFolder, DorteRen.eSecondaryFolder eSecondaryFolder)
+        public eTransferStatus Copy(string strRemoteFileName, GIEcgWebService.eFolder eFolder, GIEcgWebService.eSecondaryFolder eSecondaryFolder)
         {
             try
             {
-                this.WebService.CopyFile(this.m_strApplicationData, strRemoteFileName, DorteRen.eFolder.eData, eSecondaryFolder);
+                this.WebService.CopyFile(this.m_strApplicationData, strRemoteFileName, GIEcgWebService.eFolder.eData, eSecondaryFolder);
             }
             catch (Exception ex)
             {
@@ -356,7 +357,7 @@ namespace MeldeVik
         /// <summary>
         /// Confirms this file hash are equal to server file hash
         /// </summary>
-        private eTransferStatus ConfirmFileTransfer(DorteRen.eFolder eFolder)
+        private eTransferStatus ConfirmFileTransfer(GIEcgWebService.eFolder eFolder)
         {
             // Compares the whole local file's hash with the service's hash for the same name.
             // HashFailed means both were read and differ; Failed means one could not be obtained.
@@ -405,7 +406,7 @@ namespace MeldeVik
         /// Sends from Offset to end of file in ChunkSize pieces, so Offset must already be set.
         /// Without bResume, the remote file is created blank before the first chunk.
         /// </summary>
-        private eTransferStatus UploadEntireFile(DorteRen.eFolder eFolder, bool bResume)
+        private eTransferStatus UploadEntireFile(GIEcgWebService.eFolder eFolder, bool bResume)
         {
 
             //Create 'blank' file in Live folder if NOT resuming
@@ -550,7 +551,7 @@ namespace MeldeVik
         /// <param name="lEndOffset">Where to end calculating the hash on the remote end</param>
         /// <param name="eFolder"></param>
         /// <returns></returns>
-        public eTransferStatus Upload(long lStartOffset, long lEndOffset, DorteRen.eFolder eFolder)
+        public eTransferStatus Upload(long lStartOffset, long lEndOffset, GIEcgWebService.eFolder eFolder)
         {
             //Check if the file we are attempting to upload exists?
             try

@@ -16,6 +16,7 @@ using Microsoft.Win32;
 using System.Management;
 using System.Diagnostics;
 using System.IO.Compression;
+using GIUpload;
 
 
 namespace MeldeVik
@@ -611,15 +612,14 @@ namespace MeldeVik
         }
 
         /// <summary>
-        /// A message is written only when a different message arrives. Repeats of the previous
+        /// A message is written only when it differs from the previous one. Repeats of the previous
         /// message are counted, and the count is appended to the next written line after " --- ".
-        /// The first message after start is only remembered, not written.
         /// </summary>
         private void Log(string strInfo)
         {
             try
             {
-                if (strInfo.Equals(m_strLastWrittenLogItem) || (m_strLastWrittenLogItem.Equals("")))
+                if (strInfo.Equals(m_strLastWrittenLogItem))
                 {
                     m_iLogItemCount++;
                     m_strLastWrittenLogItem = strInfo;
@@ -2834,7 +2834,7 @@ namespace MeldeVik
             strGUID = strGUID.Trim(trimGUID);
             return "{" + strGUID + "}";
         }
-        public int NetworkCommunicationsNumber
+        public static int NetworkCommunicationsNumber
         {
             // Takes a random value, then sets bit value 2 and clears 8 and 64. For example, 77 | 2
             // = 79, then & ~8 = 71, then & ~64 = 7.
