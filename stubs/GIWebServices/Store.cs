@@ -27,8 +27,9 @@ namespace GIWebServices
 		}
 
 		/// <summary>
-		/// The configuration that strApplicationData names, or null when it cannot be read or
-		/// names no configuration in Configurations.xml.
+		/// The configuration that strApplicationData names, as Configurations.xml spells it (a
+		/// registry may hand out its id in lower case), or null when it cannot be read or names no
+		/// configuration there.
 		/// </summary>
 		public string ConfigID(string strApplicationData)
 		{
@@ -49,8 +50,8 @@ namespace GIWebServices
 			string strConfigID = strText.Substring(strText.IndexOf(';') + 1);
 			foreach (XmlElement study in Configurations().DocumentElement.ChildNodes.OfType<XmlElement>())
 			{
-				if (study.GetAttribute("strConfigurationID") == strConfigID)
-					return strConfigID;
+				if (string.Equals(study.GetAttribute("strConfigurationID"), strConfigID, StringComparison.OrdinalIgnoreCase))
+					return study.GetAttribute("strConfigurationID");
 			}
 			return null;
 		}
