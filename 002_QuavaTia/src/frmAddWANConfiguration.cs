@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Xml;
+using MeldeVik;
 
 namespace QuavaTia
 {

@@ -13,6 +13,8 @@ using System.Xml.XPath;
 using System.Text;
 using System.Security.Cryptography;
 using System.Net;
+using MeldeVik;
+using GIEcgWebService = MeldeVik.GIEcgWebService;
     
 namespace QuavaTia
 {

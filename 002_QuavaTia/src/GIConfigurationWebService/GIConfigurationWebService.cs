@@ -1,0 +1,72 @@
+#pragma warning disable 1591
+
+namespace QuavaTia.GIConfigurationWebService {
+    using System;
+    
+    
+    /// <remarks/>
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.4084.0")]
+    [global::System.ComponentModel.DesignerCategoryAttribute("code")]
+    [global::System.Web.Services.WebServiceBindingAttribute(Name="GIConfigurationWebServiceSoap", Namespace="http://tempuri.org/")]
+    public partial class GIConfigurationWebService : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        /// <remarks/>
+        [global::System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetConfiguration", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=global::System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=global::System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ConfigurationObject[] GetConfiguration() {
+            object[] results = this.Invoke("GetConfiguration", new object[0]);
+            return ((ConfigurationObject[])(results[0]));
+        }
+        
+        /// <remarks/>
+        [global::System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Method1", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=global::System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=global::System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public eGI_STATUS_VALUE Method1(string strKey, string strParam1, int iParam2, string strParam3, out string strParam4) {
+            object[] results = this.Invoke("Method1", new object[] {
+                        strKey,
+                        strParam1,
+                        iParam2,
+                        strParam3});
+            strParam4 = ((string)(results[1]));
+            return ((eGI_STATUS_VALUE)(results[0]));
+        }
+    }
+    
+    /// <remarks/>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.4084.0")]
+    [global::System.SerializableAttribute()]
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    public enum eGI_STATUS_VALUE {
+        
+        /// <remarks/>
+        GI_STATUS_SUCCESS,
+        
+        /// <remarks/>
+        GI_STATUS_FAILURE,
+        
+        /// <remarks/>
+        GI_STATUS_INVALID_OBJECT,
+        
+        /// <remarks/>
+        GI_STATUS_OBJECT_ALLREADY_EXISTS,
+    }
+    
+    /// <remarks/>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.4084.0")]
+    [global::System.SerializableAttribute()]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.DesignerCategoryAttribute("code")]
+    [global::System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    public partial class ConfigurationObject {
+        
+        /// <remarks/>
+        public string strStudyName;
+        
+        /// <remarks/>
+        public string strConfigurationID;
+        
+        /// <remarks/>
+        public string strDataWebServiceURL;
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,17 @@
+// Stand-in for the client main application (PellaRaSystem.exe), which is not part of this
+// project: the launcher starts it with "<configuration> <offline>", and it appends its arguments
+// as one line to PellaRaSystem.log beside itself.
+using System;
+using System.IO;
+
+namespace PellaRaSystem
+{
+	static class Program
+	{
+		static void Main(string[] args)
+		{
+			string strLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PellaRaSystem.log");
+			File.AppendAllText(strLog, string.Join(" ", args) + Environment.NewLine);
+		}
+	}
+}
