@@ -240,6 +240,8 @@ namespace QuavaTia
             Process application = new Process();
             application.StartInfo.FileName = strApplicationPath + "PellaRaSystem.exe";
             application.StartInfo.Arguments = ((GIStudyStruct)cboStudyList.SelectedItem).m_strConfigurationGUID + " " + m_bLaunchOffline.ToString();
+            // Started directly, not through the shell, which under Mono cannot resolve the backslash path.
+            application.StartInfo.UseShellExecute = false;
             application.Start();
             
             this.Cursor = Cursors.Default;

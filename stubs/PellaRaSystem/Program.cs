@@ -10,7 +10,9 @@ namespace PellaRaSystem
 	{
 		static void Main(string[] args)
 		{
-			string strLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PellaRaSystem.log");
+			// The launcher names it with a Windows path, so its folder is found from either separator.
+			string strSelf = typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar);
+			string strLog = Path.Combine(Path.GetDirectoryName(strSelf), "PellaRaSystem.log");
 			File.AppendAllText(strLog, string.Join(" ", args) + Environment.NewLine);
 		}
 	}
