@@ -75,6 +75,7 @@ namespace BackEnd.Tests
 				m_process.WaitForExit();
 			}
 			Directory.Delete(DataFolder, true);
+			ServiceRun.DeleteRegistry();
 		}
 	}
 

@@ -26,7 +26,11 @@ namespace BackEnd.Tests
 			// Read by Mono when the registry is first used, by this process and by the service.
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", m_strRegistryFolder);
 			Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
-			AppDomain.CurrentDomain.ProcessExit += delegate { Directory.Delete(m_strRegistryFolder, true); };
+		}
+
+		public static void DeleteRegistry()
+		{
+			Directory.Delete(m_strRegistryFolder, true);
 		}
 
 		/// <summary>
