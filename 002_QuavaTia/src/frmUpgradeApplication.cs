@@ -18,6 +18,7 @@ namespace QuavaTia
 		public string m_strDataWebServiceURL = "";
 		public string m_strConfigID = "";
 		public string m_strApplicationFolder = "";
+		// An upgrade that names neither part, after a failed installation check, is of the application.
 		public bool m_bDownloadApplication = true;
 		public bool m_bDownloadPlugins = false;
 
