@@ -57,11 +57,6 @@ namespace BackEnd.Tests
 			return content;
 		}
 
-		private string ServerFile(string strRelative)
-		{
-			return Path.Combine(m_server.ConfigFolder, strRelative);
-		}
-
 		[Fact]
 		public void FileGoesUpAndComesBackByteForByte()
 		{
@@ -70,7 +65,7 @@ namespace BackEnd.Tests
 			FileTransferUpload upload = Uploader("whole.dat");
 
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/whole.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/whole.dat")));
 			Assert.Equal(FileTransferBase.CalcFileHash(upload.LocalFilePath), upload.m_strConfirmedHashValue);
 
 			string strBack = BackFolder();
@@ -90,7 +85,7 @@ namespace BackEnd.Tests
 			content[2400000] ^= 0xFF;
 			File.WriteAllBytes(strPath, content);
 			Assert.Equal(eTransferStatus.Success, Uploader("blocks.dat").Upload(0, true, eFolder.eData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/blocks.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/blocks.dat")));
 
 			string strBack = BackFolder();
 			byte[] stale = (byte[])content.Clone();
@@ -110,7 +105,7 @@ namespace BackEnd.Tests
 
 			File.WriteAllBytes(strPath, content);
 			Assert.Equal(eTransferStatus.Success, Uploader("resume.dat").Upload(0, true, eFolder.eData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/resume.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/resume.dat")));
 
 			string strBack = BackFolder();
 			File.WriteAllBytes(Path.Combine(strBack, "resume.dat"), content.Take(123456).ToArray());
@@ -127,13 +122,13 @@ namespace BackEnd.Tests
 			upload.m_bSubFolder = true;
 			upload.m_strSubFolder = "{AB12}";
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/{AB12}/sub.dat")));
-			Assert.False(File.Exists(ServerFile("Data/sub.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/{AB12}/sub.dat")));
+			Assert.False(File.Exists(m_server.ServerFile("Data/sub.dat")));
 
 			upload = Uploader("sub.dat");
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eData));
 			Assert.Equal(eTransferStatus.Success, upload.Copy("sub.dat", eFolder.eData, eSecondaryFolder.eSubjectData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("SubjectData/sub.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("SubjectData/sub.dat")));
 		}
 
 		[Fact]
@@ -146,7 +141,7 @@ namespace BackEnd.Tests
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0L, 30000L, eFolder.eData));
 			File.WriteAllBytes(strPath, content);
 			Assert.Equal(eTransferStatus.Success, upload.Upload(30000L, 70000L, eFolder.eData));
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/grow.dat")));
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/grow.dat")));
 		}
 
 		[Fact]

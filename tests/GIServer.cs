@@ -16,6 +16,7 @@ namespace BackEnd.Tests
 	{
 		public const string ConfigID = "{5A8C2F31-7D4E-4B6A-9C1D-2E3F4A5B6C7D}";
 		public const string StudyName = "Test Study";
+		public const string ComputerKey = "{C0000000-0000-0000-0000-000000000001}";
 
 		private readonly Process m_process;
 
@@ -61,6 +62,22 @@ namespace BackEnd.Tests
 		public string WebServiceURL { get { return "http://127.0.0.1:" + Port + "/GIWebServiceInstaller"; } }
 		public string DataWebServiceURL { get { return "http://127.0.0.1:" + Port + "/GIData"; } }
 		public string ConfigFolder { get { return Path.Combine(DataFolder, ConfigID); } }
+
+		public string ServerFile(string strRelative)
+		{
+			return Path.Combine(ConfigFolder, strRelative);
+		}
+
+		/// <summary>
+		/// This computer's GI_COMPUTER object on the server, with the given attributes besides its
+		/// name and key.
+		/// </summary>
+		public void Computer(string strAttributes)
+		{
+			Directory.CreateDirectory(ServerFile("Objects/GI_COMPUTER"));
+			File.WriteAllText(ServerFile("Objects/GI_COMPUTER/" + ComputerKey + ".xml"), "<Computer Name=\"" + Environment.MachineName +
+				"\" ObjectKey=\"" + ComputerKey + "\" " + strAttributes + " />");
+		}
 
 		public static string TempFolder()
 		{

@@ -14,7 +14,6 @@ namespace BackEnd.Tests
 	[Collection("server")]
 	public class PingTests : IDisposable
 	{
-		private const string ComputerKey = "{C0000000-0000-0000-0000-000000000001}";
 		private readonly GIServer m_server;
 		private readonly string m_strFolder = GIServer.TempFolder();
 		private readonly string m_strTransfer, m_strStudy;
@@ -30,21 +29,9 @@ namespace BackEnd.Tests
 
 		public void Dispose()
 		{
-			Computer("TransferStatus=\"0\" GetFTSLog=\"0\" GetFileTransferXML=\"0\"");
+			m_server.Computer("TransferStatus=\"0\" GetFTSLog=\"0\" GetFileTransferXML=\"0\"");
 			if (Directory.Exists(m_strFolder))
 				Directory.Delete(m_strFolder, true);
-		}
-
-		private string ServerFile(string strRelative)
-		{
-			return Path.Combine(m_server.ConfigFolder, strRelative);
-		}
-
-		private void Computer(string strAttributes)
-		{
-			Directory.CreateDirectory(ServerFile("Objects/GI_COMPUTER"));
-			File.WriteAllText(ServerFile("Objects/GI_COMPUTER/" + ComputerKey + ".xml"), "<Computer Name=\"" + Environment.MachineName +
-				"\" ObjectKey=\"" + ComputerKey + "\" " + strAttributes + " />");
 		}
 
 		private static void Ping()
@@ -61,28 +48,28 @@ namespace BackEnd.Tests
 			byte[] log = new byte[6 * 1024 * 1024];
 			new Random(7).NextBytes(log);
 			File.WriteAllBytes(Path.Combine(m_strTransfer, "FTSLog.txt"), log);
-			Computer("TransferStatus=\"1\" GetFTSLog=\"1\" GetFileTransferXML=\"1\"");
+			m_server.Computer("TransferStatus=\"1\" GetFTSLog=\"1\" GetFileTransferXML=\"1\"");
 
 			Ping();
 
-			string strPrefix = "Log/" + Environment.MachineName + "_" + ComputerKey + "_";
-			Assert.Equal("<Scheduler><High /></Scheduler>", File.ReadAllText(ServerFile(strPrefix + "FileTransfer.xml")));
-			Assert.True(log.Skip(1024 * 1024).SequenceEqual(File.ReadAllBytes(ServerFile(strPrefix + "FTSLog.txt"))));
-			string strComputer = File.ReadAllText(ServerFile("Objects/GI_COMPUTER/" + ComputerKey + ".xml"));
+			string strPrefix = "Log/" + Environment.MachineName + "_" + GIServer.ComputerKey + "_";
+			Assert.Equal("<Scheduler><High /></Scheduler>", File.ReadAllText(m_server.ServerFile(strPrefix + "FileTransfer.xml")));
+			Assert.True(log.Skip(1024 * 1024).SequenceEqual(File.ReadAllBytes(m_server.ServerFile(strPrefix + "FTSLog.txt"))));
+			string strComputer = File.ReadAllText(m_server.ServerFile("Objects/GI_COMPUTER/" + GIServer.ComputerKey + ".xml"));
 			Assert.Contains("TransferStatus=\"0\" GetFTSLog=\"0\" GetFileTransferXML=\"0\"", strComputer);
 		}
 
 		[Fact]
 		public void ArchivedStopsThePingAndDeepCleanRemovesTheStudy()
 		{
-			Computer("TransferStatus=\"0\" Archived=\"1\"");
+			m_server.Computer("TransferStatus=\"0\" Archived=\"1\"");
 			Ping();
 			RegistryKey study = Registry.LocalMachine.OpenSubKey(ServiceRun.ConfigurationsKey + GIServer.ConfigID, true);
 			Assert.Equal("0", study.GetValue("Ping"));
 			Assert.True(Directory.Exists(m_strStudy));
 
 			study.SetValue("Ping", "1");
-			Computer("TransferStatus=\"0\" DeepCleanClient=\"1\"");
+			m_server.Computer("TransferStatus=\"0\" DeepCleanClient=\"1\"");
 			Ping();
 			Assert.False(Directory.Exists(m_strStudy));
 			Assert.Null(Registry.LocalMachine.OpenSubKey(ServiceRun.ConfigurationsKey + GIServer.ConfigID));

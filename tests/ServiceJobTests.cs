@@ -39,14 +39,9 @@ namespace BackEnd.Tests
 			return "{" + strName + "-" + m_strRun + "}";
 		}
 
-		private string ServerFile(string strRelative)
-		{
-			return Path.Combine(m_server.ConfigFolder, strRelative);
-		}
-
 		private string ServerText(string strRelative)
 		{
-			return File.Exists(ServerFile(strRelative)) ? File.ReadAllText(ServerFile(strRelative)) : "";
+			return File.Exists(m_server.ServerFile(strRelative)) ? File.ReadAllText(m_server.ServerFile(strRelative)) : "";
 		}
 
 		private byte[] LocalFile(string strName, int iLength)
@@ -59,8 +54,8 @@ namespace BackEnd.Tests
 
 		private void ServerObject(string strType, string strKey, string strXml)
 		{
-			Directory.CreateDirectory(ServerFile("Objects/" + strType));
-			File.WriteAllText(ServerFile("Objects/" + strType + "/" + strKey + ".xml"), strXml);
+			Directory.CreateDirectory(m_server.ServerFile("Objects/" + strType));
+			File.WriteAllText(m_server.ServerFile("Objects/" + strType + "/" + strKey + ".xml"), strXml);
 		}
 
 		private bool QueueEmpty(string strQueue)
@@ -108,9 +103,9 @@ namespace BackEnd.Tests
 			File.WriteAllText(Path.Combine(m_strLocal, "report.xml"), "<Report ReportType=\"1\"><Data /></Report>");
 			ServerObject("GI_REPORT", strMissing, "<Report ReportType=\"1\" />");
 			ServerObject("GI_REPORT", strUpdated, "<Report ReportType=\"1\"><Old /></Report>");
-			Directory.CreateDirectory(ServerFile("Data"));
-			File.WriteAllText(ServerFile("Data/" + m_strRun + ".sig"), "report download");
-			File.WriteAllText(ServerFile("Data/" + m_strRun + ".txt"), "file download");
+			Directory.CreateDirectory(m_server.ServerFile("Data"));
+			File.WriteAllText(m_server.ServerFile("Data/" + m_strRun + ".sig"), "report download");
+			File.WriteAllText(m_server.ServerFile("Data/" + m_strRun + ".txt"), "file download");
 			string strFile = " localfilename=\"" + m_strLocal + "\" patientinfo=\"Doe\" startsize=\"0\" totalsize=\"10\" filesize=\"10\" ";
 
 			ServiceRun.Queue(m_strTransfer, "", string.Join("",
@@ -144,11 +139,11 @@ namespace BackEnd.Tests
 			Assert.Contains("ReportType=\"1\"", ServerText("Objects/GI_REPORT/" + strMissing + ".xml"));
 			Assert.Contains("<New />", ServerText("Objects/GI_REPORT/" + strUpdated + ".xml"));
 			Assert.DoesNotContain("<Old />", ServerText("Objects/GI_REPORT/" + strUpdated + ".xml"));
-			Assert.True(File.Exists(ServerFile("Objects/GI_NOTIFICATION_REQUEST/" + Id("N") + ".xml")));
-			Assert.True(File.Exists(ServerFile("Objects/GI_JOB/" + Id("J") + ".xml")));
-			Assert.Equal(recording, File.ReadAllBytes(ServerFile("Data/" + m_strRun + ".ecg")));
-			Assert.Equal(document, File.ReadAllBytes(ServerFile("Data/" + strSub + "/" + m_strRun + ".pdf")));
-			Assert.Equal(document, File.ReadAllBytes(ServerFile("SubjectData/" + m_strRun + ".pdf")));
+			Assert.True(File.Exists(m_server.ServerFile("Objects/GI_NOTIFICATION_REQUEST/" + Id("N") + ".xml")));
+			Assert.True(File.Exists(m_server.ServerFile("Objects/GI_JOB/" + Id("J") + ".xml")));
+			Assert.Equal(recording, File.ReadAllBytes(m_server.ServerFile("Data/" + m_strRun + ".ecg")));
+			Assert.Equal(document, File.ReadAllBytes(m_server.ServerFile("Data/" + strSub + "/" + m_strRun + ".pdf")));
+			Assert.Equal(document, File.ReadAllBytes(m_server.ServerFile("SubjectData/" + m_strRun + ".pdf")));
 			Assert.Equal("report download", File.ReadAllText(Path.Combine(m_strLocal, m_strRun + ".sig")));
 			Assert.Equal("file download", File.ReadAllText(Path.Combine(m_strLocal, m_strRun + ".txt")));
 
@@ -184,12 +179,12 @@ namespace BackEnd.Tests
 		public void HighEntryCancelsARunningBackgroundUpload()
 		{
 			LocalFile(m_strRun + ".big", 100000000);
-			Directory.CreateDirectory(ServerFile("Data"));
-			File.WriteAllText(ServerFile("Data/" + m_strRun + ".urgent"), "urgent");
+			Directory.CreateDirectory(m_server.ServerFile("Data"));
+			File.WriteAllText(m_server.ServerFile("Data/" + m_strRun + ".urgent"), "urgent");
 			string strFile = " localfilename=\"" + m_strLocal + "\" patientinfo=\"Doe\" startsize=\"0\" totalsize=\"10\" filesize=\"10\" ";
 			string strBackground = Entry(false, "file", "action=\"upload\" fileid=\"" + Id("B") + "\" datetime=\"2026-01-01 10:00:00\"", "<doc remotefilename=\"" + m_strRun + ".big\"" + strFile + "/>");
 			ServiceRun.Queue(m_strTransfer, "", "", strBackground);
-			string strServerBig = ServerFile("Data/" + m_strRun + ".big");
+			string strServerBig = m_server.ServerFile("Data/" + m_strRun + ".big");
 
 			using (new ServiceRun())
 			{
@@ -209,8 +204,8 @@ namespace BackEnd.Tests
 		public void HashFailureKeepsTheEntryUntilItsFileIsConfirmed()
 		{
 			byte[] content = LocalFile(m_strRun + ".ecg", 600000);
-			Directory.CreateDirectory(ServerFile("Data"));
-			File.WriteAllBytes(ServerFile("Data/" + m_strRun + ".ecg"), new byte[300000]);
+			Directory.CreateDirectory(m_server.ServerFile("Data"));
+			File.WriteAllBytes(m_server.ServerFile("Data/" + m_strRun + ".ecg"), new byte[300000]);
 			ServiceRun.Queue(m_strTransfer, "", Entry(false, "report", "reportid=\"" + Id("R") + "\" markas=\"none\" action=\"upload\" datetime=\"2026-01-01 10:00:00\"",
 				"<ecg remotefilename=\"" + m_strRun + ".ecg\" localfilename=\"" + m_strLocal + "\" patientinfo=\"Doe\" startsize=\"0\" totalsize=\"1\" filesize=\"1\" />"), "");
 
@@ -221,13 +216,7 @@ namespace BackEnd.Tests
 			int iFailed = strAudit.IndexOf("eventinfo=\"ecg - checksum failed\"");
 			Assert.True(iFailed >= 0);
 			Assert.True(strAudit.IndexOf(" - checksum success", iFailed) > iFailed);
-			Assert.Equal(content, File.ReadAllBytes(ServerFile("Data/" + m_strRun + ".ecg")));
-		}
-
-		private void Computer(string strAttributes)
-		{
-			ServerObject("GI_COMPUTER", "{C0000000-0000-0000-0000-000000000001}",
-				"<Computer Name=\"" + Environment.MachineName + "\" ObjectKey=\"{C0000000-0000-0000-0000-000000000001}\" TransferStatus=\"0\" GetFTSLog=\"0\" GetFileTransferXML=\"0\" " + strAttributes + " />");
+			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/" + m_strRun + ".ecg")));
 		}
 
 		private void ScheduleDownloads(params string[] astrRemote)
@@ -241,9 +230,9 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ScheduledDownloadsRecordTheirHashAndRescheduleFailures()
 		{
-			Computer("Archived=\"0\"");
-			Directory.CreateDirectory(ServerFile("Data"));
-			File.WriteAllText(ServerFile("Data/" + m_strRun + ".ecg"), "scheduled");
+			m_server.Computer("Archived=\"0\"");
+			Directory.CreateDirectory(m_server.ServerFile("Data"));
+			File.WriteAllText(m_server.ServerFile("Data/" + m_strRun + ".ecg"), "scheduled");
 			ScheduleDownloads(m_strRun + ".gone", m_strRun + ".ecg");
 
 			using (new ServiceRun())
@@ -262,7 +251,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ArchivedStudyDropsItsScheduledDownloads()
 		{
-			Computer("Archived=\"1\"");
+			m_server.Computer("Archived=\"1\"");
 			ScheduleDownloads(m_strRun + ".a", m_strRun + ".b");
 			try
 			{
@@ -271,7 +260,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
-				Computer("Archived=\"0\"");
+				m_server.Computer("Archived=\"0\"");
 			}
 			Assert.Contains("Schedule Download Removed - " + m_strRun + ".b - Study Archived", File.ReadAllText(Path.Combine(m_strTransfer, "FTSLog.txt")));
 			Assert.False(File.Exists(Path.Combine(m_strLocal, m_strRun + ".a")));
@@ -285,7 +274,7 @@ namespace BackEnd.Tests
 				ServiceRun.Versioned("stream", "configid=\"" + GIServer.ConfigID + "\"", "<stream reportid=\"" + Id("R") + "\" configid=\"" + GIServer.ConfigID +
 				"\" ecgidentifier=\"" + strIdentifier + "\" />") + "</Stream></Scheduler>");
 			string strRecording = Path.Combine(Directory.CreateDirectory(Path.Combine(m_strStudy, "Data", "Local")).FullName, strIdentifier + ".dat");
-			string strServer = ServerFile("Data/" + strIdentifier + ".dat");
+			string strServer = m_server.ServerFile("Data/" + strIdentifier + ".dat");
 
 			using (new ServiceRun())
 			{

@@ -89,20 +89,25 @@ namespace GIWebServices
 		{
 			string strLockKey = Guid.NewGuid().ToString("B");
 			lock (m_locks)
-				m_locks[strConfigID + "/" + eObjectType + "/" + strObjectKey] = strLockKey;
+				m_locks[LockName(strConfigID, eObjectType, strObjectKey)] = strLockKey;
 			return strLockKey;
 		}
 
 		public bool HoldsLock(string strConfigID, eGI_OBJECT_TYPE eObjectType, string strObjectKey, string strLockKey)
 		{
 			lock (m_locks)
-				return m_locks.TryGetValue(strConfigID + "/" + eObjectType + "/" + strObjectKey, out string strHeld) && strHeld == strLockKey;
+				return m_locks.TryGetValue(LockName(strConfigID, eObjectType, strObjectKey), out string strHeld) && strHeld == strLockKey;
 		}
 
 		public bool Unlock(string strConfigID, eGI_OBJECT_TYPE eObjectType, string strObjectKey, string strLockKey)
 		{
 			lock (m_locks)
-				return HoldsLock(strConfigID, eObjectType, strObjectKey, strLockKey) && m_locks.Remove(strConfigID + "/" + eObjectType + "/" + strObjectKey);
+				return HoldsLock(strConfigID, eObjectType, strObjectKey, strLockKey) && m_locks.Remove(LockName(strConfigID, eObjectType, strObjectKey));
+		}
+
+		private static string LockName(string strConfigID, eGI_OBJECT_TYPE eObjectType, string strObjectKey)
+		{
+			return strConfigID + "/" + eObjectType + "/" + strObjectKey;
 		}
 
 		public string ObjectPath(string strConfigID, eGI_OBJECT_TYPE eObjectType, string strObjectKey)
