@@ -71,6 +71,12 @@ namespace BackEnd.Tests
 			string strBack = BackFolder();
 			Downloader("whole.dat", strBack).Download(false);
 			Assert.Equal(content, File.ReadAllBytes(Path.Combine(strBack, "whole.dat")));
+
+			// The same uploader sends a second file in full chunks.
+			File.WriteAllBytes(Path.Combine(m_strLocal, "second.dat"), Content(700000, 7));
+			upload.LocalFilePath = Path.Combine(m_strLocal, "second.dat");
+			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eData));
+			Assert.Equal(File.ReadAllBytes(upload.LocalFilePath), File.ReadAllBytes(m_server.ServerFile("Data/second.dat")));
 		}
 
 		[Fact]
@@ -90,9 +96,15 @@ namespace BackEnd.Tests
 			string strBack = BackFolder();
 			byte[] stale = (byte[])content.Clone();
 			stale[20000] ^= 0xFF;
+			stale[2485000] ^= 0xFF;
 			File.WriteAllBytes(Path.Combine(strBack, "blocks.dat"), stale);
-			Downloader("blocks.dat", strBack).Download(false);
+			FileTransferDownload download = Downloader("blocks.dat", strBack);
+			string strBlocks = "";
+			download.ProgressChanged += (sender, e) => strBlocks += (e.ProgressPercentage == -1) ? e.UserState + ";" : "";
+			download.Download(false);
 			Assert.Equal(content, File.ReadAllBytes(Path.Combine(strBack, "blocks.dat")));
+			// Block 151 changed; the short last block after it did not.
+			Assert.Equal("blocks.dat-Block: 1;blocks.dat-Block: 151;", strBlocks);
 		}
 
 		[Fact]
@@ -109,6 +121,11 @@ namespace BackEnd.Tests
 
 			string strBack = BackFolder();
 			File.WriteAllBytes(Path.Combine(strBack, "resume.dat"), content.Take(123456).ToArray());
+			Downloader("resume.dat", strBack).Download(true);
+			Assert.Equal(content, File.ReadAllBytes(Path.Combine(strBack, "resume.dat")));
+
+			// A local copy longer than the remote file is rewritten, not kept.
+			File.WriteAllBytes(Path.Combine(strBack, "resume.dat"), Content(1000000, 8));
 			Downloader("resume.dat", strBack).Download(true);
 			Assert.Equal(content, File.ReadAllBytes(Path.Combine(strBack, "resume.dat")));
 		}
@@ -129,6 +146,13 @@ namespace BackEnd.Tests
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eData));
 			Assert.Equal(eTransferStatus.Success, upload.Copy("sub.dat", eFolder.eData, eSecondaryFolder.eSubjectData));
 			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("SubjectData/sub.dat")));
+
+			byte[] log = Content(3000, 9);
+			File.WriteAllBytes(Path.Combine(m_strLocal, "log.dat"), log);
+			upload = Uploader("log.dat");
+			Assert.Equal(eTransferStatus.Success, upload.Upload(0, false, eFolder.eLog));
+			Assert.Equal(eTransferStatus.Success, upload.Copy("log.dat", eFolder.eLog, eSecondaryFolder.eSubjectData));
+			Assert.Equal(log, File.ReadAllBytes(m_server.ServerFile("SubjectData/log.dat")));
 		}
 
 		[Fact]
@@ -140,6 +164,8 @@ namespace BackEnd.Tests
 			FileTransferUpload upload = Uploader("grow.dat");
 			Assert.Equal(eTransferStatus.Success, upload.Upload(0L, 30000L, eFolder.eData));
 			File.WriteAllBytes(strPath, content);
+			// A range is always sent compressed, whatever CompressedData says.
+			upload.CompressedData = false;
 			Assert.Equal(eTransferStatus.Success, upload.Upload(30000L, 70000L, eFolder.eData));
 			Assert.Equal(content, File.ReadAllBytes(m_server.ServerFile("Data/grow.dat")));
 		}

@@ -79,7 +79,7 @@ namespace MeldeVik
 
         //Compress chunk data with GZip before transfer
         public bool CompressedData = true;
-        //Max request length
+        //Max request length in KB
         public long MaxRequestLength = 4096;
 
         /// <summary>
@@ -219,14 +219,14 @@ namespace MeldeVik
             double dTimeDiff = DateTime.Now.Subtract(StartTime).TotalMilliseconds;
             //Apply rule of 3
             double newChunkSize = ((double)(ChunkSize / dTimeDiff) * (double)(this.PreferredTransferDuration));
-            //If newChunkSize exceeds MaxRequestLength, we reset it to this and keep it.
-            this.ChunkSize = (int)Math.Min(this.MaxRequestLength, Math.Max(4 * 1024, newChunkSize));
+            //If newChunkSize exceeds MaxRequestLength (in KB), we reset it to this and keep it.
+            this.ChunkSize = (int)Math.Min(this.MaxRequestLength * 1024, Math.Max(4 * 1024, newChunkSize));
 
             // ChunkSize now holds the scaled value. For example, 1,024,000 bytes taking 1600 ms
             // against an 800 ms target gives 512,000, which is then clamped to at least 4 Kb and
             // at most MaxRequestLength. " (max)" is added only when the clamp hit
             // MaxRequestLength.
-            string strSizeAdjustInfo = string.Format("Chunk size: {0}{1}", CalcFileSize(ChunkSize), this.ChunkSize == this.MaxRequestLength ? " (max)" : "");
+            string strSizeAdjustInfo = string.Format("Chunk size: {0}{1}", CalcFileSize(ChunkSize), this.ChunkSize == this.MaxRequestLength * 1024 ? " (max)" : "");
             //Chunk Size Changed event
             if (this.ChunkSizeChanged != null)
             {
@@ -244,9 +244,9 @@ namespace MeldeVik
         /// <returns></returns>
         public ArrayList GetHashForFile(string Filename, int iBlockSizeInKB)
         {
-            // One entry per read pass, in file order. A 40 KB file at 16 KB blocks gives 3
-            // entries, and an empty file gives none. Index i always means the block starting at i
-            // * block size.
+            // One entry per read pass, in file order, each over the bytes that pass read. A 40 KB
+            // file at 16 KB blocks gives 3 entries, and an empty file gives none. Index i always
+            // means the block starting at i * block size.
             var hashcodesString = new ArrayList();
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
             byte[] ChunkHash;
@@ -254,11 +254,12 @@ namespace MeldeVik
             {
                 int iBlockSizeInBytes = iBlockSizeInKB * 1024;
                 byte[] chunk = new byte[iBlockSizeInBytes];
+                int iRead;
 
                 //Read in a chunk of data
-                while (fstream.Read(chunk, 0, iBlockSizeInBytes) > 0)
+                while ((iRead = fstream.Read(chunk, 0, iBlockSizeInBytes)) > 0)
                 {
-                    ChunkHash = md5.ComputeHash(chunk);
+                    ChunkHash = md5.ComputeHash(chunk, 0, iRead);
                     //Add this hash string onto the hashcodesString list
                     hashcodesString.Add(BitConverter.ToString(ChunkHash));
                 }

@@ -62,8 +62,9 @@ namespace MeldeVik
                 {
                     //Stop
                     if (localSize == m_lRemoteFileSize) return;
-                    //Resume from offset position
-                    Offset = localSize;
+                    //Resume from offset position; a local file longer than the remote one is
+                    //rewritten from the start
+                    Offset = (localSize < m_lRemoteFileSize) ? localSize : 0;
                 }
 
 
@@ -133,7 +134,7 @@ namespace MeldeVik
 
                                             int iChunkRead = 0;
                                             // Block 3 starts at 3 * 16 * 1024 = 49,152 bytes.
-                                            int iFromPosition = i * IntervalBlockSize * 1024;
+                                            long iFromPosition = (long)i * IntervalBlockSize * 1024;
                                             int iSize = IntervalBlockSize * 1024;
 
                                             // iChunkRead receives the service's byte count; the
@@ -152,6 +153,7 @@ namespace MeldeVik
                                                 // block must not exceed iSize.
                                                 chunk2 = new byte[iSize + 100];
                                                 ReadAllBytesFromStream(gzipChunk, chunk2);
+                                                gzipChunk.Close();
                                                 // Writing at the block's own position leaves the
                                                 // unchanged blocks on disk untouched.
                                                 fstream.Seek(iFromPosition, SeekOrigin.Begin);
@@ -249,7 +251,8 @@ namespace MeldeVik
                             //Allow for a few more bytes
                             chunk2 = new byte[ChunkSize + 100];
                             ReadAllBytesFromStream(gzipChunk, chunk2);
-                            
+                            gzipChunk.Close();
+
                             fstream.Write(chunk2, 0, iCurrent);
                             // Offset moves by the service's count, which is also where the next
                             // chunk starts.

@@ -202,7 +202,7 @@ namespace MeldeVik
 
                                             int iNumRead;
                                             // Block 2 starts at 2 * 1000 * 1024 = 2,048,000 bytes.
-                                            int iFromPosition = i * IntervalBlockSize * 1024;
+                                            long iFromPosition = (long)i * IntervalBlockSize * 1024;
                                             int iSize = IntervalBlockSize * 1024;
 
                                             byte[] chunk = new byte[iSize];
@@ -344,7 +344,7 @@ namespace MeldeVik
         {
             try
             {
-                this.WebService.CopyFile(this.m_strApplicationData, strRemoteFileName, GIEcgWebService.eFolder.eData, eSecondaryFolder);
+                this.WebService.CopyFile(this.m_strApplicationData, strRemoteFileName, eFolder, eSecondaryFolder);
             }
             catch (Exception ex)
             {
@@ -452,15 +452,13 @@ namespace MeldeVik
                         return eTransferStatus.Cancelled;
                     }
 
-                    // A short read marks the end of the file. The guard below shrinks both chunk
-                    // and ChunkSize to the bytes read, and ChunkSize keeps that value after this
-                    // method returns.
-                    iCurrent = fstream.Read(chunk, 0, ChunkSize);
+                    // A short read marks the end of the file. The guard below shrinks chunk to the
+                    // bytes read; ChunkSize stays as set for the next upload.
+                    iCurrent = fstream.Read(chunk, 0, chunk.Length);
                     //Guard condition - return less bytes
                     if (iCurrent != chunk.Length)
                     {
                         //Resize to total bytes read
-                        ChunkSize = iCurrent;
                         byte[] resizeChunk = new byte[iCurrent];
                         Array.Copy(chunk, resizeChunk, iCurrent);
                         chunk = resizeChunk;
@@ -628,11 +626,11 @@ namespace MeldeVik
                         //Pass over the web service
                         if (this.m_bSubFolder)
                         {
-                            WebService.AppendChunkSub(this.m_strApplicationData, LocalFileName, compressedData, lStartOffset, CompressedData, chunk.Length, eFolder, this.m_strSubFolder);
+                            WebService.AppendChunkSub(this.m_strApplicationData, LocalFileName, compressedData, lStartOffset, true, chunk.Length, eFolder, this.m_strSubFolder);
                         }
                         else
                         {
-                            WebService.AppendChunk(this.m_strApplicationData, LocalFileName, compressedData, lStartOffset, CompressedData, chunk.Length, eFolder);
+                            WebService.AppendChunk(this.m_strApplicationData, LocalFileName, compressedData, lStartOffset, true, chunk.Length, eFolder);
                         }
 
                         //Confirm

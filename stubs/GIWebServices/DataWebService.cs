@@ -50,7 +50,7 @@ namespace GIWebServices
 		}
 
 		/// <summary>
-		/// One hash per read of iBlockSizeInKB, over the whole block buffer as the clients hash
+		/// One hash per read of iBlockSizeInKB, over the bytes that read gave, as the clients hash
 		/// their own copy, so that equal files give equal lists.
 		/// </summary>
 		[OperationContract]
@@ -59,8 +59,9 @@ namespace GIWebServices
 			List<string> hashes = new List<string>();
 			byte[] block = new byte[iBlockSizeInKB * 1024];
 			using FileStream stream = File.OpenRead(FilePath(strApplicationData, strFileName, eFolder, strSubFolder));
-			while (stream.Read(block, 0, block.Length) > 0)
-				hashes.Add(BitConverter.ToString(MD5.HashData(block)));
+			int iRead;
+			while ((iRead = stream.Read(block, 0, block.Length)) > 0)
+				hashes.Add(BitConverter.ToString(MD5.HashData(block.AsSpan(0, iRead))));
 			return hashes.ToArray();
 		}
 
