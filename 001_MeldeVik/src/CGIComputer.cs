@@ -92,11 +92,11 @@ namespace MeldeVik
 		/// </summary>
 		public bool Save(GIStudyStruct giStudy)
 		{
+			string strUserName = "";
+			string strLockingCookie = "";
 			try
 			{
-				string strUserName;
 				string strObjectXML;
-				string strLockingCookie;
 			
 				//Logon
 				if(CGIUtility.Logon(false, giStudy.m_strConfigurationGUID, giStudy.m_strWebServiceURL, out strLockingCookie)  != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -121,15 +121,26 @@ namespace MeldeVik
 								   strUserName) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
 					return false;
 
-				// Unlock and log off run only on success, so an early return or exception leaves
-				// the session and lock open.
-				CGIUtility.UnlockObject(false, giStudy.m_strWebServiceURL, giStudy.m_strConfigurationGUID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_COMPUTER, ObjectKey, strLockingCookie, strUserName);
-				CGIUtility.LogOff(false, giStudy.m_strConfigurationGUID, strLockingCookie, giStudy.m_strWebServiceURL);
 				return true;
 			}
 			catch
 			{
 				return false;
+			}
+			finally
+			{
+				// Every way out after the logon releases the lock that Load handed out and the
+				// session.
+				try
+				{
+					if(!string.IsNullOrEmpty(strUserName))
+						CGIUtility.UnlockObject(false, giStudy.m_strWebServiceURL, giStudy.m_strConfigurationGUID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_COMPUTER, ObjectKey, strLockingCookie, strUserName);
+					if(!string.IsNullOrEmpty(strLockingCookie))
+						CGIUtility.LogOff(false, giStudy.m_strConfigurationGUID, strLockingCookie, giStudy.m_strWebServiceURL);
+				}
+				catch
+				{
+				}
 			}
 		}
 	}

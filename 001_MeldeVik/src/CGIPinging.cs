@@ -32,7 +32,10 @@ namespace MeldeVik
 				string strFileTransferPath = "";
 				RegistryKey rootKey = Registry.LocalMachine.OpenSubKey(@"Software\SelviRia\PellaRa\");
 				if(rootKey != null)
+				{
 					strFileTransferPath = (string) rootKey.GetValue("FileTransferPath");
+					rootKey.Close();
+				}
 
 				string strRootPath = @"Software\SelviRia\PellaRa\1.0\Configurations\";
 				rootKey = Registry.LocalMachine.OpenSubKey(strRootPath);
@@ -81,11 +84,13 @@ namespace MeldeVik
 									m_arrayStudyList.Add(giStudy);
 								}
 							}											
+							rkConfiguration.Close();
 						}
 						catch
 						{
 						}
 					}										
+					rootKey.Close();
 				}
 			}
 			catch
@@ -144,9 +149,10 @@ namespace MeldeVik
 							rkConfigurations = Registry.LocalMachine.OpenSubKey(@"Software\SelviRia\PellaRa\1.0\Configurations\", true);
 							rkConfigurations.DeleteSubKey(giStudy.m_strConfigurationGUID);
 							rkConfigurations.Close();
-							// Removing shifts later entries down, so the next entry is skipped on
-							// this pass.
+							// Removing shifts later entries down, so the index steps back to reach
+							// the next entry on this pass.
 							m_arrayStudyList.Remove(giStudy);
+							i--;
 							continue;
 						}
 					}

@@ -70,9 +70,10 @@ namespace MeldeVik
 
 						//Get data webservice
 						RegistryKey rkConfiguration = Registry.LocalMachine.OpenSubKey(@"Software\SelviRia\PellaRa\1.0\Configurations\" + strConfigID);
-						m_strDataWebServiceURL = (string) rkConfiguration.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
+						string strDataWebServiceURL = (string) rkConfiguration.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
 						string strFilePath = (string) rkConfiguration.GetValue("Path") + "\\Data\\Local";
-						m_strStreamFilePath = Path.Combine(strFilePath, strEcgIdentifier + ".dat");
+						rkConfiguration.Close();
+						string strStreamFilePath = Path.Combine(strFilePath, strEcgIdentifier + ".dat");
 
 						//check for completed stream is still open
 						if(m_bStreaming)
@@ -90,6 +91,8 @@ namespace MeldeVik
 						m_strReportID = strReportID;
 						m_strConfigID = strConfigID;
 						m_strEcgIdentifier = strEcgIdentifier;
+						m_strDataWebServiceURL = strDataWebServiceURL;
+						m_strStreamFilePath = strStreamFilePath;
 							
 						m_bStreaming = true;
 						m_bStreamThread = true;
@@ -182,6 +185,8 @@ namespace MeldeVik
 			}
 			catch
 			{
+				// A worker that dies clears the flag, so the next call starts the stream again.
+				m_bStreaming = false;
 			}
 		}
 
