@@ -176,6 +176,20 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void FailingHighEntryStaysQueuedWhileLowerQueuesRun()
+		{
+			ServiceRun.Queue(m_strTransfer, Entry(false, "report", "reportid=\"" + Id("R") + "\" markas=\"none\" action=\"download\" datetime=\"2026-01-01 10:00:00\"",
+					"<sig remotefilename=\"" + m_strRun + "-absent.sig\" localfilename=\"" + m_strLocal + "\" patientinfo=\"Doe\" startsize=\"0\" totalsize=\"1\" filesize=\"1\" />"),
+				Entry(false, "logaudit", "action=\"upload\" fileid=\"" + Id("F") + "\" user=\"u\" folder=\"a\" eventtype=\"E\" datetime=\"2026-01-01 10:00:00\"", "<info />"), "");
+
+			using (new ServiceRun())
+				ServiceRun.WaitFor(() => ServerText("Audit/LogAuditEvent.log").Contains(Id("F")), "the foreground entry");
+
+			Assert.Contains("eventinfo=\"sig - unknown error\"", File.ReadAllLines(m_server.ServerFile("Audit/LogAuditEvent.log")).First(strLine => strLine.Contains(Id("R"))));
+			Assert.Contains(Id("R"), File.ReadAllText(Path.Combine(m_strTransfer, "FileTransfer.xml")));
+		}
+
+		[Fact]
 		public void HighEntryCancelsARunningBackgroundUpload()
 		{
 			LocalFile(m_strRun + ".big", 100000000);

@@ -80,7 +80,7 @@ namespace MeldeVik
 
         private CGIMutex m_Mutex;
         private CGIMutex m_MutexDownload;
-        private ArrayList m_arrayTimerList = new ArrayList();
+        private ArrayList m_arrayTimerList = ArrayList.Synchronized(new ArrayList());
 
         public NorveRia()
         {
@@ -221,6 +221,7 @@ namespace MeldeVik
 
                     string strWebServiceURL = (string)regKey.GetValue("WebServiceURL");
                     string strInstallationFolder = (string)regKey.GetValue("Path");
+                    regKey.Close();
 
                     bool bLegacy;
                     bool bPing;
@@ -237,35 +238,41 @@ namespace MeldeVik
                     // dropped without being fetched.
                     if (bPing)
                     {
-                        List<XmlNode> ndDownload = new List<XmlNode>();
-
-                        for (int i = 0; i < ndBack.ChildNodes.Count; i++)
+                        // The named mutex has the Global\ prefix, so the download queue file is
+                        // shared across sessions. It is held from reading the file again, which
+                        // picks up entries added during the ping, until Save.
+                        m_MutexDownload.WaitOne();
+                        try
                         {
-                            XmlNode ndFile = ndBack.ChildNodes[i];
-                            string strConfigID2 = ndFile.Attributes["configid"].Value;
-                            string strRemoteFileName2 = ndFile.Attributes["remotefilename"].Value;
-                            if (strConfigID2.Equals(gistudy.m_strConfigurationGUID))
+                            doc.Load(m_strTransferDownloadFilePath);
+                            ndBack = doc.SelectSingleNode("Scheduler").SelectSingleNode("Background");
+                            List<XmlNode> ndDownload = new List<XmlNode>();
+
+                            for (int i = 0; i < ndBack.ChildNodes.Count; i++)
                             {
-                                ndDownload.Add(ndFile);
+                                XmlNode ndFile = ndBack.ChildNodes[i];
+                                string strConfigID2 = ndFile.Attributes["configid"].Value;
+                                string strRemoteFileName2 = ndFile.Attributes["remotefilename"].Value;
+                                if (strConfigID2.Equals(gistudy.m_strConfigurationGUID))
+                                {
+                                    ndDownload.Add(ndFile);
+                                }
+                            }
+
+                            if (ndDownload.Count > 0)
+                            {
+                                for (int i = 0; i < ndDownload.Count; i++)
+                                {
+                                    ndBack.RemoveChild(ndDownload[i]);
+                                    string strRemoteFileName = ndDownload[i].Attributes["remotefilename"].Value;
+                                    Log(string.Format("Schedule Download Removed - {0} - Study Archived", strRemoteFileName));
+                                }
+
+                                doc.Save(m_strTransferDownloadFilePath);
                             }
                         }
-
-                        if (ndDownload.Count > 0)
+                        finally
                         {
-                            // The named mutex has the Global\ prefix, so the download queue file
-                            // is shared across sessions. It must be held from the point of editing
-                            // until Save.
-                            m_MutexDownload.WaitOne();
-
-                            for (int i = 0; i < ndDownload.Count; i++)
-                            {
-                                ndBack.RemoveChild(ndDownload[i]);
-                                string strRemoteFileName = ndDownload[i].Attributes["remotefilename"].Value;
-                                Log(string.Format("Schedule Download Removed - {0} - Study Archived", strRemoteFileName));
-                            }
-
-                            doc.Save(m_strTransferDownloadFilePath);
-
                             m_MutexDownload.ReleaseMutex();
                         }
 
@@ -305,9 +312,9 @@ namespace MeldeVik
         /// <summary>
         /// Timer tick that runs the three queues in strict order: High, then Foreground, then
         /// Background. A tick that finds a lower-priority run already active leaves it alone, and
-        /// only a tick that finds nothing running starts the background queue. The GUID of each
-        /// tick is kept in m_arrayTimerList until that tick ends, so the list length shows how many
-        /// ticks are inside this method at once.
+        /// only a tick that finds nothing running, or whose higher entry failed, starts the
+        /// background queue. The GUID of each tick is kept in m_arrayTimerList until that tick
+        /// ends, so the list length shows how many ticks are inside this method at once.
         /// </summary>
         private void TransferCheck_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
@@ -347,8 +354,8 @@ namespace MeldeVik
                     m_bHighTransferInProgress = true;
 
                     // The loop runs until TransferFiles has removed every entry from the in-memory
-                    // list. An entry that fails stays at index 0 and is tried again after the 200
-                    // ms pause.
+                    // list, or an entry fails. A failed entry stays queued in the file for a later
+                    // tick, and this tick goes on to the lower queues.
                     while (m_alHighTransferList.Count > 0)
                     {
                         LogVerbose(strTimer + ", HIGH TRANSFERS, " + m_alHighTransferList.Count.ToString());
@@ -384,15 +391,22 @@ namespace MeldeVik
                         {
                             ClearTransferStatus();
                         }
+                        else
+                        {
+                            break;
+                        }
                         System.Threading.Thread.Sleep(200);
 
                     }
 
-                    LogVerbose(strTimer + ", ENDED-Off, count:" + m_arrayTimerList.Count.ToString());
-                    m_arrayTimerList.Remove(strTimer);
-                    m_bHighTransferInProgress = false;
-                    TransferCheck.Enabled = true;
-                    return;
+                    if (m_alHighTransferList.Count == 0)
+                    {
+                        LogVerbose(strTimer + ", ENDED-Off, count:" + m_arrayTimerList.Count.ToString());
+                        m_arrayTimerList.Remove(strTimer);
+                        m_bHighTransferInProgress = false;
+                        TransferCheck.Enabled = true;
+                        return;
+                    }
                 }
                 m_bHighTransferInProgress = false;
 
@@ -455,12 +469,21 @@ namespace MeldeVik
                         {
                             ClearTransferStatus();
                         }
+                        else
+                        {
+                            // As in the high loop, a failed entry waits for a later tick and the
+                            // background queue gets its turn.
+                            break;
+                        }
                         System.Threading.Thread.Sleep(200);
                     }
-                    LogVerbose(strTimer + ", ENDED, count:" + m_arrayTimerList.Count.ToString());
-                    m_arrayTimerList.Remove(strTimer);
-                    m_bForegroundTransferInProgress = false;
-                    return;
+                    if (m_alForegroundTransferList.Count == 0)
+                    {
+                        LogVerbose(strTimer + ", ENDED, count:" + m_arrayTimerList.Count.ToString());
+                        m_arrayTimerList.Remove(strTimer);
+                        m_bForegroundTransferInProgress = false;
+                        return;
+                    }
                 }
                 m_bForegroundTransferInProgress = false;
 
@@ -771,6 +794,7 @@ namespace MeldeVik
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             // Cancel checks run before every file. Background work yields to Foreground and High
             // requests, and Foreground work yields to High. Returning false leaves the entry
@@ -818,7 +842,10 @@ namespace MeldeVik
 
                 if (strAction == "download")
                 {
-                    SetupDownload(strConfigID, strRemoteFilename, strLocalFolder, bResume);
+                    if (!SetupDownload(strConfigID, strRemoteFilename, strLocalFolder, bResume))
+                    {
+                        bTransferComplete = eTransferStatus.Failed;
+                    }
                 }
                 else
                 {
@@ -1104,6 +1131,7 @@ namespace MeldeVik
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strToken;
             if (CGIUtility.Logon(false, strConfigID, m_strWebServiceURL, out strToken) != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -1126,6 +1154,7 @@ namespace MeldeVik
                 }
                 else
                 {
+                    CGIUtility.LogOff(false,strConfigID,strToken,m_strWebServiceURL);
                     return false;
                 }
             }
@@ -1141,7 +1170,11 @@ namespace MeldeVik
                 // report is successfully loaded
 
                 string strClientData = ndReport.InnerXml;
-                if (CGIUtility.SaveReport(false,m_strWebServiceURL,strConfigID,strReportID,strToken,strClientData,strCheckOut) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+                GIObjectWebService.eGI_STATUS_VALUE retSave = CGIUtility.SaveReport(false,m_strWebServiceURL,strConfigID,strReportID,strToken,strClientData,strCheckOut);
+                // The lock and the session are released whether or not the save worked.
+                CGIUtility.UnlockObject(false,m_strWebServiceURL,strConfigID,GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_REPORT,strReportID,strToken,strCheckOut);
+                CGIUtility.LogOff(false,strConfigID,strToken,m_strWebServiceURL);
+                if (retSave != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
                 {
                     return bSuccess;
                 }
@@ -1232,6 +1265,7 @@ namespace MeldeVik
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             for (int i = 0; i < nl.Count; i++)
             {
@@ -1264,7 +1298,10 @@ namespace MeldeVik
 
                 if (strAction == "download")
                 {
-                    SetupDownload(strConfigID, strRemoteFilename, strLocalFolder, true);
+                    if (!SetupDownload(strConfigID, strRemoteFilename, strLocalFolder, true))
+                    {
+                        bTransferComplete = eTransferStatus.Failed;
+                    }
                 }
                 else
                 {
@@ -1414,6 +1451,7 @@ namespace MeldeVik
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strToken;
             if (CGIUtility.Logon(bLegacy, strConfigID, m_strWebServiceURL, out strToken) != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -1493,6 +1531,7 @@ namespace MeldeVik
             }
             else
             {
+                CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 FireStatus("");
                 return bSuccess;
             }
@@ -1547,6 +1586,7 @@ namespace MeldeVik
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strToken;
             if (CGIUtility.Logon(bLegacy, strConfigID, m_strWebServiceURL, out strToken) != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -1623,6 +1663,7 @@ namespace MeldeVik
             }
             else
             {
+                CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 FireStatus("");
                 return bSuccess;
             }
@@ -1682,6 +1723,7 @@ namespace MeldeVik
             // Get registry info
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
 
             string strToken;
@@ -1695,6 +1737,7 @@ namespace MeldeVik
             if (CGIUtility.Create(bLegacy, m_strWebServiceURL, strConfigID, GIObjectWebService.eGI_OBJECT_TYPE.GI_NOTIFICATION_REQUEST, strFileID, strToken,
                 strData1, out strSubmitDocument1) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
             {
+                CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 return bSuccess;
             }
 
@@ -1782,6 +1825,7 @@ namespace MeldeVik
             // Get registry info
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strToken;
             if (CGIUtility.Logon(bLegacy, strConfigID, m_strWebServiceURL, out strToken) != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -1794,6 +1838,7 @@ namespace MeldeVik
             if (CGIUtility.Create(bLegacy, m_strWebServiceURL, strConfigID, GIObjectWebService.eGI_OBJECT_TYPE.GI_JOB, strFileID, strToken,
                 strData1, out strSubmitDocument1) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
             {
+                CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 return bSuccess;
             }
 
@@ -1901,6 +1946,7 @@ namespace MeldeVik
             // Get registry info
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             string strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL");
+            rk.Close();
 
             string strData1 = ndFile.SelectSingleNode("info").InnerXml;
 
@@ -1988,6 +2034,7 @@ namespace MeldeVik
             // Get registry info
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strRecorderSN = ndFile.Attributes["recorderSN"].Value;
             string strRecorderFirmware = ndFile.Attributes["recorderFirmware"].Value;
@@ -2077,6 +2124,7 @@ namespace MeldeVik
             // Get registry info
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             m_strWebServiceURL = (string)rk.GetValue("WebServiceURL");
+            rk.Close();
 
             string strUsername = ndFile.Attributes["username"].Value;
 
@@ -2194,27 +2242,32 @@ namespace MeldeVik
         {
             string strFilePath = System.IO.Path.Combine(strLocalFolder, strRemoteFilename);
 
-            // setup download object
-            m_FileTransferDownload.WebService.Url = m_strDataWebServiceURL;
-            m_FileTransferDownload.CompressedData = true;
-            m_FileTransferDownload.AutoSetChunkSize = false;
-            m_FileTransferDownload.ChunkSize = 1024000;
-            m_FileTransferDownload.WebService.RequireMtom = true;
-
-            m_FileTransferDownload.m_strApplicationData = CGIUtility.ApplicationData(strConfigID);
-            m_FileTransferDownload.RemoteFileName = strRemoteFilename;
-            m_FileTransferDownload.LocalSaveFolder = strLocalFolder;
-
-            // Download
-
-            try
+            // The scheduled downloads use the same download object on their own timer, so
+            // each download holds it from setup to end.
+            lock (m_FileTransferDownload)
             {
-                m_FileTransferDownload.Download(bResume);
-            }
-            catch (Exception ex)
-            {
-                Log(string.Format("Setup Download Error - {0}", ex.Message));
-                return false;
+                // setup download object
+                m_FileTransferDownload.WebService.Url = m_strDataWebServiceURL;
+                m_FileTransferDownload.CompressedData = true;
+                m_FileTransferDownload.AutoSetChunkSize = false;
+                m_FileTransferDownload.ChunkSize = 1024000;
+                m_FileTransferDownload.WebService.RequireMtom = true;
+
+                m_FileTransferDownload.m_strApplicationData = CGIUtility.ApplicationData(strConfigID);
+                m_FileTransferDownload.RemoteFileName = strRemoteFilename;
+                m_FileTransferDownload.LocalSaveFolder = strLocalFolder;
+
+                // Download
+
+                try
+                {
+                    m_FileTransferDownload.Download(bResume);
+                }
+                catch (Exception ex)
+                {
+                    Log(string.Format("Setup Download Error - {0}", ex.Message));
+                    return false;
+                }
             }
 
             return true;
@@ -2234,53 +2287,57 @@ namespace MeldeVik
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
             string strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL") + "/GIDataWebService.asmx";
-
-            // setup download object
-
-            m_FileTransferDownload.WebService.Url = strDataWebServiceURL;
-            m_FileTransferDownload.CompressedData = true;
-            m_FileTransferDownload.AutoSetChunkSize = false;
-            m_FileTransferDownload.ChunkSize = 1024000;
-            m_FileTransferDownload.WebService.RequireMtom = true;
-
-            m_FileTransferDownload.m_strApplicationData = CGIUtility.ApplicationData(strConfigID);
-            m_FileTransferDownload.RemoteFileName = strRemoteFilename;
+            rk.Close();
 
             string strHash = "";
-            try
+            lock (m_FileTransferDownload)
             {
-                // Only the staged name changes here; the final name in strLocalFolder stays the
-                // same.
-                string strSubFolder = strLocalFolder.Replace("local", "FTSTransfers");
+                // setup download object
 
-                // move the old file if it exists
-                if (System.IO.File.Exists(strLocalFolder + strRemoteFilename))
+                m_FileTransferDownload.WebService.Url = strDataWebServiceURL;
+                m_FileTransferDownload.CompressedData = true;
+                m_FileTransferDownload.AutoSetChunkSize = false;
+                m_FileTransferDownload.ChunkSize = 1024000;
+                m_FileTransferDownload.WebService.RequireMtom = true;
+
+                m_FileTransferDownload.m_strApplicationData = CGIUtility.ApplicationData(strConfigID);
+                m_FileTransferDownload.RemoteFileName = strRemoteFilename;
+
+                try
                 {
-                    // delete old file if it existed.
-                    if (System.IO.File.Exists(strSubFolder + strRemoteFilename))
+                    // Only the staged name changes here; the final name in strLocalFolder stays the
+                    // same.
+                    string strSubFolder = strLocalFolder.Replace("local", "FTSTransfers");
+
+                    // move the old file if it exists
+                    if (System.IO.File.Exists(strLocalFolder + strRemoteFilename))
                     {
-                        System.IO.File.Delete(strSubFolder + strRemoteFilename);
+                        // delete old file if it existed.
+                        if (System.IO.File.Exists(strSubFolder + strRemoteFilename))
+                        {
+                            System.IO.File.Delete(strSubFolder + strRemoteFilename);
+                        }
+
+                        System.IO.File.Move(strLocalFolder + strRemoteFilename, strSubFolder + strRemoteFilename);
                     }
 
-                    System.IO.File.Move(strLocalFolder + strRemoteFilename, strSubFolder + strRemoteFilename);
+                    m_FileTransferDownload.LocalSaveFolder = strSubFolder;
+
+                    // Download
+                    m_FileTransferDownload.Download(bResume);
+
+                    // The hash is taken from the staged file before the move, and it is recorded in
+                    // the .hash file below only when the whole sequence succeeded.
+                    strHash = FileTransferBase.CalcFileHash(strSubFolder + strRemoteFilename);
+
+                    // move the file to the correct directory
+                    System.IO.File.Move(strSubFolder + strRemoteFilename, strLocalFolder + strRemoteFilename);
                 }
-
-                m_FileTransferDownload.LocalSaveFolder = strSubFolder;
-
-                // Download
-                m_FileTransferDownload.Download(bResume);
-
-                // The hash is taken from the staged file before the move, and it is recorded in
-                // the .hash file below only when the whole sequence succeeded.
-                strHash = FileTransferBase.CalcFileHash(strSubFolder + strRemoteFilename);
-
-                // move the file to the correct directory
-                System.IO.File.Move(strSubFolder + strRemoteFilename, strLocalFolder + strRemoteFilename);
-            }
-            catch (Exception ex)
-            {
-                Log(string.Format("Setup Download Error - {0}", ex.Message));
-                bSuccess = false;
+                catch (Exception ex)
+                {
+                    Log(string.Format("Setup Download Error - {0}", ex.Message));
+                    bSuccess = false;
+                }
             }
 
             // Reports 0% so the download indicator is reset whether or not the download worked.
@@ -2290,73 +2347,79 @@ namespace MeldeVik
             // remove item
             m_MutexDownload.WaitOne();
 
-            XmlDocument doc = new XmlDocument();
-            doc.Load(m_strTransferDownloadFilePath);
-            XmlNode nd = doc.SelectSingleNode("Scheduler");
-
-            XmlNode ndDownload = nd.SelectSingleNode("Background");
-            // The entry being handled is assumed to be the first child of Background, which is the
-            // one timerDownload_Elapsed picked. On failure it is appended again at the end, so the
-            // other queued downloads are tried before it comes back.
-            XmlNode ndFile = ndDownload.ChildNodes[0];
-
-            ndDownload.RemoveChild(ndFile);
-
-            if (!bSuccess)
+            try
             {
-                ndDownload.AppendChild(ndFile);
-                Log(string.Format("Download rescheduled - {0}", strRemoteFilename));
-            }
-            else
-            {
-                // The remote name is split on dots. For example, "rec1.ecg" gives the recording
-                // "rec1" and the type "ecg", so the hash goes in rec1.hash under an <ecg> element.
-                // The name needs at least one dot, and anything after a second dot is ignored.
-                string[] strRemotes = strRemoteFilename.Split('.');
-                string strRecording = strRemotes[0];
-                string strType = strRemotes[1];
+                XmlDocument doc = new XmlDocument();
+                doc.Load(m_strTransferDownloadFilePath);
+                XmlNode nd = doc.SelectSingleNode("Scheduler");
 
-                string strHashFile = Path.Combine(strLocalFolder, strRecording + ".hash");
-                if (!System.IO.File.Exists(strHashFile))
-                {
-                    // Creates a hash file whose root is an empty <Hash> element, so the Load below
-                    // always finds that root.
-                    XmlTextWriter writer = new XmlTextWriter(strHashFile, System.Text.Encoding.UTF8);
-                    writer.Formatting = System.Xml.Formatting.Indented;
-                    writer.WriteProcessingInstruction("xml", "version='1.0' encoding='UTF-8'");
-                    writer.WriteStartElement("Hash");
-                    writer.Close();
+                XmlNode ndDownload = nd.SelectSingleNode("Background");
+                // The entry being handled is assumed to be the first child of Background, which is the
+                // one timerDownload_Elapsed picked. On failure it is appended again at the end, so the
+                // other queued downloads are tried before it comes back.
+                XmlNode ndFile = ndDownload.ChildNodes[0];
 
-                }
-                XmlDocument hashDoc = new XmlDocument();
-                hashDoc.Load(strHashFile);
-                XmlNode ndHash = hashDoc.SelectSingleNode("Hash");
-                XmlNode ndType = ndHash.SelectSingleNode(strType);
-                if (ndType != null)
+                ndDownload.RemoveChild(ndFile);
+
+                if (!bSuccess)
                 {
-                    // A "sig" entry that is already recorded keeps its first hash and time. Every
-                    // other type is overwritten with the newest download.
-                    if (!strType.Equals("sig"))
-                    {
-                        ndType.Attributes["hash"].Value = strHash;
-                        ndType.Attributes["dt"].Value = DateTime.Now.ToString();
-                    }
+                    ndDownload.AppendChild(ndFile);
+                    Log(string.Format("Download rescheduled - {0}", strRemoteFilename));
                 }
                 else
                 {
-                    XmlElement childNode = hashDoc.CreateElement(strType);
-                    childNode.Attributes.Append(hashDoc.CreateAttribute("hash"));
-                    childNode.Attributes["hash"].Value = strHash;
-                    childNode.Attributes.Append(hashDoc.CreateAttribute("dt"));
-                    childNode.Attributes["dt"].Value = DateTime.Now.ToString();
+                    // The remote name is split on dots. For example, "rec1.ecg" gives the recording
+                    // "rec1" and the type "ecg", so the hash goes in rec1.hash under an <ecg> element.
+                    // The name needs at least one dot, and anything after a second dot is ignored.
+                    string[] strRemotes = strRemoteFilename.Split('.');
+                    string strRecording = strRemotes[0];
+                    string strType = strRemotes[1];
 
-                    ndHash.AppendChild(childNode);
+                    string strHashFile = Path.Combine(strLocalFolder, strRecording + ".hash");
+                    if (!System.IO.File.Exists(strHashFile))
+                    {
+                        // Creates a hash file whose root is an empty <Hash> element, so the Load below
+                        // always finds that root.
+                        XmlTextWriter writer = new XmlTextWriter(strHashFile, System.Text.Encoding.UTF8);
+                        writer.Formatting = System.Xml.Formatting.Indented;
+                        writer.WriteProcessingInstruction("xml", "version='1.0' encoding='UTF-8'");
+                        writer.WriteStartElement("Hash");
+                        writer.Close();
+
+                    }
+                    XmlDocument hashDoc = new XmlDocument();
+                    hashDoc.Load(strHashFile);
+                    XmlNode ndHash = hashDoc.SelectSingleNode("Hash");
+                    XmlNode ndType = ndHash.SelectSingleNode(strType);
+                    if (ndType != null)
+                    {
+                        // A "sig" entry that is already recorded keeps its first hash and time. Every
+                        // other type is overwritten with the newest download.
+                        if (!strType.Equals("sig"))
+                        {
+                            ndType.Attributes["hash"].Value = strHash;
+                            ndType.Attributes["dt"].Value = DateTime.Now.ToString();
+                        }
+                    }
+                    else
+                    {
+                        XmlElement childNode = hashDoc.CreateElement(strType);
+                        childNode.Attributes.Append(hashDoc.CreateAttribute("hash"));
+                        childNode.Attributes["hash"].Value = strHash;
+                        childNode.Attributes.Append(hashDoc.CreateAttribute("dt"));
+                        childNode.Attributes["dt"].Value = DateTime.Now.ToString();
+
+                        ndHash.AppendChild(childNode);
+                    }
+                    hashDoc.Save(strHashFile);
                 }
-                hashDoc.Save(strHashFile);
-            }
 
-            doc.Save(m_strTransferDownloadFilePath);
-            m_MutexDownload.ReleaseMutex();
+                doc.Save(m_strTransferDownloadFilePath);
+            }
+            finally
+            {
+                m_MutexDownload.ReleaseMutex();
+            }
 
             return bSuccess;
         }
@@ -2452,6 +2515,7 @@ namespace MeldeVik
                     }
                     else
                     {
+                        CGIUtility.LogOff(bLegacy,strConfigID,strToken,m_strWebServiceURL);
                         return false;
                     }
                 }
@@ -2480,6 +2544,9 @@ namespace MeldeVik
                         strClientData, strCheckOut);
                     if (status != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
                     {
+                        CGIUtility.UnlockObject(bLegacy,m_strWebServiceURL, strConfigID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_REPORT, strReportID, strToken,
+                            strCheckOut);
+                        CGIUtility.LogOff(bLegacy,strConfigID,strToken,m_strWebServiceURL);
                         return false;
                     }
                 }
@@ -2796,6 +2863,7 @@ namespace MeldeVik
                 // Get registry info
                 RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\SelviRia\\PellaRa\\1.0\\Configurations\\" + strConfigID);
                 string strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL");
+                rk.Close();
 
                 XmlDocument xmlDoc = new XmlDocument();
 
