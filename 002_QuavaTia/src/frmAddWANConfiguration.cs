@@ -42,7 +42,8 @@ namespace QuavaTia
 
 			try
 			{
-				(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(m_strApplicationRegistryNode, true)).SetValue("WebServiceURL", txtWebServiceURL.Text);
+				using (RegistryKey rkApplication = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(m_strApplicationRegistryNode, true))
+					rkApplication.SetValue("WebServiceURL", txtWebServiceURL.Text);
 			}
 			catch
 			{
@@ -206,6 +207,7 @@ namespace QuavaTia
 				{
 					txtWebServiceURL.Text = (string)rkingmr.GetValue("WebServiceURL");
 				}
+				rkingmr.Close();
 			}
 			catch
 			{
