@@ -25,7 +25,7 @@ namespace BackEnd.Tests
 			string strInstall = Path.Combine(strFolder, "install");
 			try
 			{
-				CopyFolder(Path.Combine(strRoot, "002_QuavaTia", "bin", strConfiguration, "net48"), strInstall);
+				CopyFolder(Path.Combine(strRoot, "QuavaTia", "bin", strConfiguration, "net48"), strInstall);
 				File.Copy(Path.Combine(strTests, "LauncherHost.exe"), Path.Combine(strInstall, "LauncherHost.exe"));
 				ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(strInstall, "LauncherHost.exe") + "\" \"" +
 					Path.Combine(strTests, "Tests.dll") + "\" " + typeof(LauncherTests).FullName + " " + strScenario);
