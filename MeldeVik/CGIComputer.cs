@@ -92,33 +92,32 @@ namespace MeldeVik
 		/// </summary>
 		public bool Save(GIStudyStruct giStudy)
 		{
-			string strUserName = "";
-			string strLockingCookie = "";
+			string strLockKey = "";
+			string strSessionToken = "";
 			try
 			{
 				string strObjectXML;
 			
 				//Logon
-				if(CGIUtility.Logon(false, giStudy.m_strConfigurationGUID, giStudy.m_strWebServiceURL, out strLockingCookie)  != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+				if(CGIUtility.Logon(false, giStudy.m_strConfigurationGUID, giStudy.m_strWebServiceURL, out strSessionToken)  != GISessionWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
 					return false;
 
 				//Load the Computer XML
 				if(CGIUtility.Load(false, giStudy.m_strWebServiceURL, giStudy.m_strConfigurationGUID,
 					GIObjectWebService.eGI_OBJECT_TYPE.GI_COMPUTER, ObjectKey,
-					strLockingCookie,  false, out strObjectXML, out strUserName) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+					strSessionToken,  false, out strObjectXML, out strLockKey) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
 					return false;
 
 				//Replace it with the local Computer XML
 				strObjectXML = m_xmlDocComputer.InnerXml;
 
-				// The server copy is loaded only to obtain the lock and user name; the local XML
-				// overwrites it.
+				// The server copy is loaded only to obtain the lock; the local XML overwrites it.
 				if(CGIUtility.Save(false, giStudy.m_strWebServiceURL, 
 								   giStudy.m_strConfigurationGUID, 
 								   GIObjectWebService.eGI_OBJECT_TYPE.GI_COMPUTER, 
 								   ObjectKey, 
-								   strLockingCookie, strObjectXML, 
-								   strUserName) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+								   strSessionToken, strObjectXML, 
+								   strLockKey) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
 					return false;
 
 				return true;
@@ -133,10 +132,10 @@ namespace MeldeVik
 				// session.
 				try
 				{
-					if(!string.IsNullOrEmpty(strUserName))
-						CGIUtility.UnlockObject(false, giStudy.m_strWebServiceURL, giStudy.m_strConfigurationGUID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_COMPUTER, ObjectKey, strLockingCookie, strUserName);
-					if(!string.IsNullOrEmpty(strLockingCookie))
-						CGIUtility.LogOff(false, giStudy.m_strConfigurationGUID, strLockingCookie, giStudy.m_strWebServiceURL);
+					if(!string.IsNullOrEmpty(strLockKey))
+						CGIUtility.UnlockObject(false, giStudy.m_strWebServiceURL, giStudy.m_strConfigurationGUID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_COMPUTER, ObjectKey, strSessionToken, strLockKey);
+					if(!string.IsNullOrEmpty(strSessionToken))
+						CGIUtility.LogOff(false, giStudy.m_strConfigurationGUID, strSessionToken, giStudy.m_strWebServiceURL);
 				}
 				catch
 				{

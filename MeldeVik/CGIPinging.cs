@@ -118,11 +118,11 @@ namespace MeldeVik
 					// 0 below.
 					if(giStudy.m_iCurrentPing == giStudy.m_iPingInterval)
 					{
-						bool bCleanupComputer;						
+						bool bOffline;						
 						bool bDisablePing;						
 						bool bRemoveComputer;
 						CGIUtility.ComputerPing(giStudy, "", out strComputerXMLData,
-							out bCleanupComputer, out bDisablePing, out bRemoveComputer);
+							out bOffline, out bDisablePing, out bRemoveComputer);
 						
 						if(!strComputerXMLData.Equals(""))
 						{

@@ -164,7 +164,7 @@ namespace MeldeVik
             fts.value = 0;
             fts.type = (int)eTimerType.Progress;
             fts.flash = 0;
-            fts.color = 0;
+            fts.color = (int)eTimerColor.None;
             try
             {
                 fts.Fire();
@@ -190,8 +190,8 @@ namespace MeldeVik
         }
         /// <summary>
         /// Handles only scheduled downloads for the configuration of the first queued entry. If the
-        /// server answers the ping, every queued download for that configuration is dropped and
-        /// logged as archived. Otherwise the first entry is decoded and downloaded. The timer is
+        /// ping answers that the study is archived, every queued download for that configuration is
+        /// dropped and logged. Otherwise the first entry is decoded and downloaded. The timer is
         /// off while this runs, so ticks never overlap. Errors are swallowed so the timer always
         /// restarts.
         /// </summary>
@@ -223,20 +223,20 @@ namespace MeldeVik
                     string strInstallationFolder = (string)regKey.GetValue("Path");
                     regKey.Close();
 
-                    bool bLegacy;
-                    bool bPing;
-                    bool bTLSSupported;
-                    string strMessage;
+                    bool bOffline;
+                    bool bArchived;
+                    bool bDeepCleanClient;
+                    string strComputerXMLData;
 
                     GIStudyStruct gistudy = new GIStudyStruct();
                     gistudy.m_strConfigurationGUID = strConfigID;
                     gistudy.m_strWebServiceURL = strWebServiceURL;
                     gistudy.m_strApplicationPath = strInstallationFolder;
 
-                    CGIUtility.ComputerPing(gistudy, "",out strMessage, out bLegacy, out bPing, out bTLSSupported);
-                    // The server answered, so every queued download for this configuration is
+                    CGIUtility.ComputerPing(gistudy, "",out strComputerXMLData, out bOffline, out bArchived, out bDeepCleanClient);
+                    // The study is archived, so every queued download for this configuration is
                     // dropped without being fetched.
-                    if (bPing)
+                    if (bArchived)
                     {
                         // The named mutex has the Global\ prefix, so the download queue file is
                         // shared across sessions. It is held from reading the file again, which
@@ -280,9 +280,9 @@ namespace MeldeVik
                     else
                     {
 
-                        // No reply from the server: the first queued entry is decoded and
-                        // downloaded. SetupDownload1 removes it or moves it to the end of the
-                        // queue.
+                        // The study is not archived: the first queued entry is decoded and
+                        // downloaded. SetupScheduledDownload removes it or moves it to the end of
+                        // the queue.
                         string strData = GINetworkCommunications.Method2(ndChild.InnerText, 
                             ndChild.Attributes["configid"].Value, 
                             "{EF0D3B14-B82A-41FE-9672-12C2E033C757}", 
@@ -297,7 +297,7 @@ namespace MeldeVik
 
                         Log(string.Format("Download scheduled - {0}", strRemoteFileName));
 
-                        if (SetupDownload1(strConfigID, strRemoteFileName, strLocalFolder, false))
+                        if (SetupScheduledDownload(strConfigID, strRemoteFileName, strLocalFolder, false))
                         {
                             Log(string.Format("Download Completed - {0}", strRemoteFileName));
                         }
@@ -1139,10 +1139,10 @@ namespace MeldeVik
                 return bSuccess;
             }
             string strCheckOut;
-            string strToken1;
+            string strSubmitDocument;
 
             GIObjectWebService.eGI_STATUS_VALUE ret = CGIUtility.Load(false,m_strWebServiceURL,strConfigID,GIObjectWebService.eGI_OBJECT_TYPE.GI_REPORT,strReportID,strToken,
-                false, out strToken1, out strCheckOut);
+                false, out strSubmitDocument, out strCheckOut);
             // A report the server reports as INVALID_OBJECT is audited. That path, and every other
             // load failure, ends in the branch below without removing the entry.
             if (ret != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
@@ -1462,27 +1462,27 @@ namespace MeldeVik
             XmlDocument doc = new XmlDocument();
             doc.Load(strFileName);
             XmlNode ndPatient = doc.SelectSingleNode("Patient");
-            string strData1 = "";
+            string strXMLData = "";
             // The patient file can itself be versioned. Its inner text then goes through Method2;
             // otherwise the <Patient> element is sent as it is.
             if (ndPatient.Attributes["version"] != null)
             {
-                strData1 = GINetworkCommunications.Method2(ndPatient.InnerText, strConfigID,
+                strXMLData = GINetworkCommunications.Method2(ndPatient.InnerText, strConfigID,
                     "{EF0D3B14-B82A-41FE-9672-12C2E033C757}",
                     "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
             }
             else
             {
-                strData1 = doc.SelectSingleNode("Patient").OuterXml;
+                strXMLData = doc.SelectSingleNode("Patient").OuterXml;
             }
 
-            string strSubmitDocument1;
+            string strCheckOut;
             GIObjectWebService.eGI_STATUS_VALUE status = CGIUtility.Create(bLegacy, m_strWebServiceURL, strConfigID, GIObjectWebService.eGI_OBJECT_TYPE.GI_PATIENT, strFileID, strToken,
-                strData1, out strSubmitDocument1);
+                strXMLData, out strCheckOut);
             if ((status == GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS) || (status == GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_OBJECT_ALLREADY_EXISTS))
             {
                 CGIUtility.UnlockObject(bLegacy, m_strWebServiceURL, strConfigID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_PATIENT, strFileID, strToken,
-                    strSubmitDocument1);
+                    strCheckOut);
                 CGIUtility.LogOff(bLegacy,strConfigID,strToken,m_strWebServiceURL);
 
                 try
@@ -1597,25 +1597,25 @@ namespace MeldeVik
             XmlDocument doc = new XmlDocument();
             doc.Load(strFileName);
             XmlNode ndReport = doc.SelectSingleNode("Report");
-            string strData1 = "";
+            string strXMLData = "";
             if (ndReport.Attributes["version"] != null)
             {
-                strData1 = GINetworkCommunications.Method2(ndReport.InnerText, strConfigID,
+                strXMLData = GINetworkCommunications.Method2(ndReport.InnerText, strConfigID,
                     "{EF0D3B14-B82A-41FE-9672-12C2E033C757}",
                     "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
             }
             else
             {
-                strData1 = doc.SelectSingleNode("Report").OuterXml;
+                strXMLData = doc.SelectSingleNode("Report").OuterXml;
             }
 
-            string strSubmitDocument1;
+            string strCheckOut;
             GIObjectWebService.eGI_STATUS_VALUE status = CGIUtility.CreateReport(bLegacy, m_strWebServiceURL, strConfigID, strFileID, strToken,
-                strData1, out strSubmitDocument1);
+                strXMLData, out strCheckOut);
             if ((status == GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS) || (status == GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_OBJECT_ALLREADY_EXISTS))
             {
                 CGIUtility.UnlockObject(bLegacy, m_strWebServiceURL, strConfigID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_REPORT, strFileID, strToken,
-                    strSubmitDocument1);
+                    strCheckOut);
                 CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
 
                 try
@@ -1732,17 +1732,17 @@ namespace MeldeVik
                 return bSuccess;
             }
 
-            string strData1 = ndFile.SelectSingleNode("NotificationRequest").OuterXml;
-            string strSubmitDocument1;
+            string strXMLData = ndFile.SelectSingleNode("NotificationRequest").OuterXml;
+            string strCheckOut;
             if (CGIUtility.Create(bLegacy, m_strWebServiceURL, strConfigID, GIObjectWebService.eGI_OBJECT_TYPE.GI_NOTIFICATION_REQUEST, strFileID, strToken,
-                strData1, out strSubmitDocument1) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+                strXMLData, out strCheckOut) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
             {
                 CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 return bSuccess;
             }
 
             CGIUtility.UnlockObject(bLegacy, m_strWebServiceURL, strConfigID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_NOTIFICATION_REQUEST, strFileID, strToken,
-                strSubmitDocument1);
+                strCheckOut);
             CGIUtility.LogOff(bLegacy,strConfigID,strToken,m_strWebServiceURL);
 
             try
@@ -1833,17 +1833,17 @@ namespace MeldeVik
                 return bSuccess;
             }
 
-            string strData1 = ndFile.SelectSingleNode("Jobs").OuterXml;
-            string strSubmitDocument1;
+            string strXMLData = ndFile.SelectSingleNode("Jobs").OuterXml;
+            string strCheckOut;
             if (CGIUtility.Create(bLegacy, m_strWebServiceURL, strConfigID, GIObjectWebService.eGI_OBJECT_TYPE.GI_JOB, strFileID, strToken,
-                strData1, out strSubmitDocument1) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
+                strXMLData, out strCheckOut) != GIObjectWebService.eGI_STATUS_VALUE.GI_STATUS_SUCCESS)
             {
                 CGIUtility.LogOff(bLegacy, strConfigID, strToken, m_strWebServiceURL);
                 return bSuccess;
             }
 
             CGIUtility.UnlockObject(bLegacy, m_strWebServiceURL, strConfigID, GIRecordLockingWebService.eGI_OBJECT_TYPE.GI_JOB, strFileID, strToken,
-                strSubmitDocument1);
+                strCheckOut);
             CGIUtility.LogOff(bLegacy,strConfigID, strToken, m_strWebServiceURL);
 
             try
@@ -1948,12 +1948,12 @@ namespace MeldeVik
             string strDataWebServiceURL = (string)rk.GetValue("DataWebServiceURL");
             rk.Close();
 
-            string strData1 = ndFile.SelectSingleNode("info").InnerXml;
+            string strXMLData = ndFile.SelectSingleNode("info").InnerXml;
 
             // This call uses the DataWebServiceURL value as stored, without the
             // "/GIDataWebService.asmx" suffix the upload paths add.
             CGIUtility.LogAuditEvent(bLegacy, strDataWebServiceURL, strConfigID, strObjectKey, strEventType,
-                strUser, strData1, eFolder.eAudit);
+                strUser, strXMLData, eFolder.eAudit);
 
             try
             {
@@ -2279,7 +2279,7 @@ namespace MeldeVik
         /// C:\d\local\ becomes C:\d\FTSTransfers\. Paths are joined by string concatenation, so
         /// strLocalFolder must end with a separator.
         /// </summary>
-        private bool SetupDownload1(string strConfigID, string strRemoteFilename, string strLocalFolder, bool bResume)
+        private bool SetupScheduledDownload(string strConfigID, string strRemoteFilename, string strLocalFolder, bool bResume)
         {
             string strFilePath = System.IO.Path.Combine(strLocalFolder, strRemoteFilename);
 
@@ -2881,10 +2881,10 @@ namespace MeldeVik
                 childNode.Attributes.Append(xmlDoc.CreateAttribute("dtZone"));
                 childNode.Attributes["dtZone"].Value = TimeZone.CurrentTimeZone.StandardName;
 
-                string strData1 = childNode.OuterXml;
+                string strXMLData = childNode.OuterXml;
 
                 CGIUtility.LogAuditEvent(false,strDataWebServiceURL, strConfigID, StringToGUID(strReportID), "REP", "FTS",
-                    strData1, eFolder.eAudit);
+                    strXMLData, eFolder.eAudit);
             }
             catch(Exception ex)
             {
