@@ -164,17 +164,17 @@ namespace MeldeVik
             // prints as "1024 Kb", not "1.00 Mb".
             if (numBytes > (1024L * 1024 * 1024))
             {
-                strReturn = string.Format("{0:0.00} Gb", (double)((double)numBytes / (1024.0 * 1024 * 1024)));
+                strReturn = string.Format("{0:0.00} Gb", numBytes / (1024.0 * 1024 * 1024));
             }
             else if (numBytes > (1024L * 1024))
             {
-                strReturn = string.Format("{0:0.00} Mb", (double)((double)numBytes / (1024.0 * 1024)));
+                strReturn = string.Format("{0:0.00} Mb", numBytes / (1024.0 * 1024));
             }
             else
             {
                 // Kb has no decimals, so 300 bytes (0.29 Kb) formats as "0 Kb", which the check
                 // below replaces.
-                strReturn = string.Format("{0:0} Kb", (double)((double)numBytes / (1024.0)));
+                strReturn = string.Format("{0:0} Kb", numBytes / 1024.0);
             }
             //display 1 Kb at least
             if (strReturn == "0 Kb")
@@ -218,7 +218,7 @@ namespace MeldeVik
             //Difference in MS between these 2
             double dTimeDiff = DateTime.Now.Subtract(StartTime).TotalMilliseconds;
             //Apply rule of 3
-            double newChunkSize = ((double)(ChunkSize / dTimeDiff) * (double)(this.PreferredTransferDuration));
+            double newChunkSize = ChunkSize / dTimeDiff * this.PreferredTransferDuration;
             //If newChunkSize exceeds MaxRequestLength (in KB), we reset it to this and keep it.
             this.ChunkSize = (int)Math.Min(this.MaxRequestLength * 1024, Math.Max(4 * 1024, newChunkSize));
 
@@ -288,18 +288,18 @@ namespace MeldeVik
             if (transferRate > (1024 * 1024 * 1024))
             {
                 //Gb
-                strTransferInfo = string.Format("{0:0.00} Gb/s", (double)((double)transferRate / (1024.0 * 1024 * 1024)));
+                strTransferInfo = string.Format("{0:0.00} Gb/s", transferRate / (1024.0 * 1024 * 1024));
             }
             //Is it Mb?
             else if (transferRate > (1024 * 1024))
             {
                 //Mb
-                strTransferInfo = string.Format("{0:0.00} Mb/s", (double)((double)transferRate / (1024.0 * 1024)));
+                strTransferInfo = string.Format("{0:0.00} Mb/s", transferRate / (1024.0 * 1024));
             }
             else
             {
                 //Kb
-                strTransferInfo = string.Format("{0:0} Kb/s", (double)((double)transferRate / (1024.0)));
+                strTransferInfo = string.Format("{0:0} Kb/s", transferRate / 1024.0);
             }
             return strTransferInfo;
         }
