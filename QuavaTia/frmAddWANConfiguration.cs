@@ -140,27 +140,27 @@ namespace QuavaTia
 				CXMLMethodParameters oXMLMethodParameters = new CXMLMethodParameters("GetConfiguration", "{C6B98675-D586-474D-8694-94E01A13C227}", "{FA7B8EEF-2286-4635-B50F-BCA0C3A78C39}", "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
 
 				string strArg1 = GINetworkCommunications.Method1("{C6B98675-D586-474D-8694-94E01A13C227}", "{86AB0587-1A8B-4DC6-9227-04A91873CC04}", "{EF0D3B14-B82A-41FE-9672-12C2E033C757}", "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
-				string strDataWebServiceURL;
+				string strXMLReturnData;
 
 				try
 				{
-					GIConfigurationWS.Method1("{17D84F50-C542-4EBD-A587-1E5A742585FA}", strArg1, NetworkCommunicationsNumber, oXMLMethodParameters.XMLParameterData, out strDataWebServiceURL);
+					GIConfigurationWS.Method1("{17D84F50-C542-4EBD-A587-1E5A742585FA}", strArg1, NetworkCommunicationsNumber, oXMLMethodParameters.XMLParameterData, out strXMLReturnData);
 
-					CXMLMethodReturns oXMLMethodReturns = new CXMLMethodReturns(strDataWebServiceURL, "{C6B98675-D586-474D-8694-94E01A13C227}", "{FA7B8EEF-2286-4635-B50F-BCA0C3A78C39}", "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
+					CXMLMethodReturns oXMLMethodReturns = new CXMLMethodReturns(strXMLReturnData, "{C6B98675-D586-474D-8694-94E01A13C227}", "{FA7B8EEF-2286-4635-B50F-BCA0C3A78C39}", "{EB7512BC-AD3A-4E4F-B7F8-72AE007F0B89}");
 
 					string strXMLResults = oXMLMethodReturns.Pair["strXMLData"];
 
-					XmlDocument oExamRequestRootXmlNode = new XmlDocument();
-					oExamRequestRootXmlNode.LoadXml(strXMLResults);
-					XmlNodeList oExamRequestXmlNodeList = oExamRequestRootXmlNode.SelectSingleNode("Configurations").ChildNodes;
+					XmlDocument oConfigurationsXmlDocument = new XmlDocument();
+					oConfigurationsXmlDocument.LoadXml(strXMLResults);
+					XmlNodeList oConfigurationXmlNodeList = oConfigurationsXmlDocument.SelectSingleNode("Configurations").ChildNodes;
 
-					for (int k = 0; k < oExamRequestXmlNodeList.Count; k++)
+					for (int k = 0; k < oConfigurationXmlNodeList.Count; k++)
 					{
-						if (oExamRequestXmlNodeList[k].Attributes["strStudyName"].Value.ToUpper() == txtStudyName.Text.ToUpper())
+						if (oConfigurationXmlNodeList[k].Attributes["strStudyName"].Value.ToUpper() == txtStudyName.Text.ToUpper())
 						{
-							m_giStudyStruct.m_strConfigurationGUID = oExamRequestXmlNodeList[k].Attributes["strConfigurationID"].Value;
-							m_giStudyStruct.m_strName = oExamRequestXmlNodeList[k].Attributes["strStudyName"].Value;
-							m_giStudyStruct.m_strDataWebServiceURL = oExamRequestXmlNodeList[k].Attributes["strDataWebServiceURL"].Value;
+							m_giStudyStruct.m_strConfigurationGUID = oConfigurationXmlNodeList[k].Attributes["strConfigurationID"].Value;
+							m_giStudyStruct.m_strName = oConfigurationXmlNodeList[k].Attributes["strStudyName"].Value;
+							m_giStudyStruct.m_strDataWebServiceURL = oConfigurationXmlNodeList[k].Attributes["strDataWebServiceURL"].Value;
 
 							return true;
 						}

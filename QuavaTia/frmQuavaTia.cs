@@ -691,8 +691,8 @@ namespace QuavaTia
 
             if (DialogResult.Yes == MessageBox.Show("Are you sure you want to remove the selected study?", "M12A Holter System", MessageBoxButtons.YesNo))
             {
-                RegistryKey regkey1 = Registry.LocalMachine.OpenSubKey(@"Software\SelviRia\PellaRa\1.0\Configurations\", true);
-                regkey1.DeleteSubKey(((GIStudyStruct)cboStudyList.SelectedItem).m_strConfigurationGUID, false);
+                RegistryKey regkeyConfigurations = Registry.LocalMachine.OpenSubKey(@"Software\SelviRia\PellaRa\1.0\Configurations\", true);
+                regkeyConfigurations.DeleteSubKey(((GIStudyStruct)cboStudyList.SelectedItem).m_strConfigurationGUID, false);
                 LoadConfigurationKey();
             }
         }
